@@ -110,7 +110,7 @@ public static class Game
 	{
 		if (touched)
 		{
-			Run(Engine.FRAME_TIME);
+			Run(0.1f);
 		}
 		else
 		{

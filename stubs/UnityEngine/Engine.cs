@@ -172,7 +172,24 @@ namespace UnityEngine
 			System.Reflection.MethodInfo method = Object.FindMethod(b.GetType(), methodName);
 			if (method != null)
 			{
-				method.Invoke(b, null);
+				Guard(() => method.Invoke(b, null));
+			}
+		}
+
+		/// <summary>As in Unity, a script's exception is logged and the frame goes on.</summary>
+		internal static bool Guard(Action run)
+		{
+			try
+			{
+				run();
+				return true;
+			}
+			catch (Exception e)
+			{
+				Exception cause = e is System.Reflection.TargetInvocationException ? e.InnerException : e;
+				string where = cause.StackTrace == null ? "" : cause.StackTrace.Split('\n')[0].Trim();
+				Console.Error.WriteLine("[exception] " + cause.GetType().Name + ": " + cause.Message + " " + where);
+				return false;
 			}
 		}
 

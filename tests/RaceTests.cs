@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A copy of the game started as a player starts it, driven through its standard input.</summary>
+public sealed class Copy : IDisposable
+{
+	private Process process;
+	private List<string> lines = new List<string>();
+
+	public Copy(string name, string port)
+	{
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "example.dll") + "\"");
+		start.RedirectStandardInput = true;
+		start.RedirectStandardOutput = true;
+		start.Environment["GAME_SAVE_DIR"] = Harness.NewSaveDir();
+		start.Environment["PLAYER_NAME"] = name;
+		start.Environment["RACE_PORT"] = port;
+		process = Process.Start(start);
+		process.OutputDataReceived += (sender, e) => { lock (lines) { lines.Add(e.Data); } };
+		process.BeginOutputReadLine();
+		Until("state ", 30f);
+	}
+
+	public string SaveDir { get { return process.StartInfo.Environment["GAME_SAVE_DIR"]; } }
+
+	/// <summary>Types a command and answers the screen printed after it.</summary>
+	public string Do(string command)
+	{
+		int from;
+		lock (lines)
+		{
+			from = lines.Count;
+		}
+		process.StandardInput.WriteLine(command);
+		return Until("state ", 30f, from);
+	}
+
+	/// <summary>Waits a second at a time until the screen shows text.</summary>
+	public string WaitFor(string text, int seconds)
+	{
+		string screen = "";
+		for (int i = 0; i < seconds && !screen.Contains(text); i++)
+		{
+			screen = Do("wait 1");
+		}
+		Assert.True(screen.Contains(text), "no \"" + text + "\" on the screen:\n" + string.Join("\n", lines.GetRange(Math.Max(0, lines.Count - 40), Math.Min(40, lines.Count))));
+		return screen;
+	}
+
+	private string Until(string text, float seconds, int from = 0)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (clock.Elapsed.TotalSeconds < seconds)
+		{
+			lock (lines)
+			{
+				int at = lines.FindIndex(from, l => l != null && l.StartsWith(text));
+				if (at >= 0)
+				{
+					Thread.Sleep(50);
+					return string.Join("\n", lines.GetRange(from, lines.Count - from));
+				}
+			}
+			Thread.Sleep(20);
+		}
+		throw new TimeoutException("no \"" + text + "\" from the game");
+	}
+
+	public void Dispose()
+	{
+		process.StandardInput.Close();
+		if (!process.WaitForExit(5000))
+		{
+			process.Kill();
+		}
+	}
+}
+
+public class RaceTests
+{
+	static string FreePort()
+	{
+		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		string port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port.ToString();
+		probe.Stop();
+		return port;
+	}
+
+	/// <summary>
+	/// Both copies run by turns, a command and 0.3 s each, until both screens show text; each step
+	/// of the first copy starts with command.
+	/// </summary>
+	static string Both(Copy first, Copy second, string text, string command)
+	{
+		string screen = "";
+		for (int i = 0; i < 40; i++)
+		{
+			first.Do(command);
+			screen = first.Do("wait 0.3");
+			if (second.Do("wait 0.3").Contains(text) && screen.Contains(text))
+			{
+				return screen;
+			}
+		}
+		throw new TimeoutException("no \"" + text + "\" on both screens:\n" + screen);
+	}
+
+	[Fact]
+	public void TwoCopiesJoinRaceAndTheFirstBirdDownLoses()
+	{
+		string port = FreePort();
+		using (Copy ann = new Copy("Ann", port))
+		using (Copy bob = new Copy("Bob", port))
+		{
+			ann.Do("press OnClickLobby");
+			Assert.Contains("Waiting for New Challanger", ann.Do("press OnClick_Lobby_QuickStart"));
+			bob.Do("press OnClickLobby");
+			bob.Do("press OnClick_Lobby_QuickStart");
+			string room = Both(ann, bob, "POPUP_NTF_ROOM_GAME", "wait 0.5");
+			Assert.Contains("[Ann  win 0  coin 0]", room);
+			Assert.Contains("[Bob  win 0  coin 0]", room);
+
+			ann.Do("press OnClick_Room_Start");
+			bob.Do("press OnClick_Room_Start");
+			Both(ann, bob, "PlayCount(Ready)", "wait 0.5");
+			ann.Do("touch");
+			bob.Do("touch");
+			Both(bob, ann, "GAME_PLAY", "touch");
+			bob.Do("wait 0.2");
+			bob.Do("touch");
+			Assert.Contains("[Bob  win 0]", Both(ann, bob, "[Ann  win 1]", "touch"));
+			Assert.Contains("title multi_win", ann.Do("wait 0.1"));
+			Assert.Contains("title multi_lose", bob.Do("wait 0.1"));
+			Assert.Contains("winCount=1", File.ReadAllText(Path.Combine(ann.SaveDir, "prefs.txt")));
+
+			ann.Do("wait 1");
+			Assert.Contains("MENU_MAIN", ann.Do("press OnClick_Multi_Menu"));
+			Assert.Contains("\"Player left the room.\"", bob.WaitFor("POPUP_NTF_LEAVEROOM", 5));
+		}
+	}
+}

@@ -513,12 +513,12 @@ public class GUIMgr:MonoBehaviour
 				if (Constants.currentPopup == ePopupMenu.POPUP_NTF_1ON1_WAITTING)
 				{
 					popupWait.GetComponentInChildren<UILabel>().text = "Waiting for New Challanger";
-					StartCoroutine(AnimationText_WaitPlayer("Waiting for New Challanger"));
+					StartCoroutine("AnimationText_WaitPlayer", "Waiting for New Challanger");
 				}
 				else
 				{
 					popupWait.GetComponentInChildren<UILabel>().text = "Waiting for Friend";
-					StartCoroutine(AnimationText_WaitPlayer("Waiting for Friend"));
+					StartCoroutine("AnimationText_WaitPlayer", "Waiting for Friend");
 				}
 				
 				popupWaitCancel.isEnabled = true;
@@ -548,12 +548,12 @@ public class GUIMgr:MonoBehaviour
 				if (Constants.currentPopup == ePopupMenu.POPUP_NTF_INVITE_MSG)
 				{
 					popupWait.GetComponentInChildren<UILabel>().text = temp + " is challenging you to a race!";
-					StartCoroutine(AnimationText_WaitPlayer(temp + " is challenging you to a race!"));
+					StartCoroutine("AnimationText_WaitPlayer", temp + " is challenging you to a race!");
 				}
 				else
 				{
 					popupWait.GetComponentInChildren<UILabel>().text = temp + " declined invitation.";
-					StartCoroutine(AnimationText_WaitPlayer(temp + " declined invitation."));
+					StartCoroutine("AnimationText_WaitPlayer", temp + " declined invitation.");
 				}
 
 				popupWaitCancel.isEnabled = true;

@@ -39,7 +39,7 @@ public static class Harness
 		return Directory.CreateTempSubdirectory("game-test-").FullName;
 	}
 
-	public static void Launch(string saveDir = null)
+	public static void Launch(string saveDir = null, string racePort = null)
 	{
 		if (first == null)
 		{
@@ -67,16 +67,22 @@ public static class Harness
 		{
 			field.Key.SetValue(null, Copy(field.Value));
 		}
-		TcpListener port = new TcpListener(IPAddress.Loopback, 0);
-		port.Start();
-		Environment.SetEnvironmentVariable("RACE_PORT", ((IPEndPoint)port.LocalEndpoint).Port.ToString());
-		port.Stop();
+		Environment.SetEnvironmentVariable("RACE_PORT", racePort ?? FreePort());
 		Environment.SetEnvironmentVariable("GAME_SAVE_DIR", saveDir ?? NewSaveDir());
 		typeof(UnityEngine.Random).GetField("generator", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new System.Random(7));
 		output = new StringWriter();
 		Console.SetOut(output);
 		Game.paced = false;
 		Game.Launch();
+	}
+
+	public static string FreePort()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		string port = ((IPEndPoint)probe.LocalEndpoint).Port.ToString();
+		probe.Stop();
+		return port;
 	}
 
 	public static void Wait(float seconds)

@@ -83,15 +83,6 @@ public sealed class Copy : IDisposable
 
 public class RaceTests
 {
-	static string FreePort()
-	{
-		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		probe.Start();
-		string port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port.ToString();
-		probe.Stop();
-		return port;
-	}
-
 	/// <summary>
 	/// Both copies run by turns, a command and 0.3 s each, until both screens show text; each step
 	/// of the first copy starts with command.
@@ -114,7 +105,7 @@ public class RaceTests
 	[Fact]
 	public void TwoCopiesJoinRaceAndTheFirstBirdDownLoses()
 	{
-		string port = FreePort();
+		string port = Harness.FreePort();
 		using (Copy ann = new Copy("Ann", port))
 		using (Copy bob = new Copy("Bob", port))
 		{
@@ -143,5 +134,92 @@ public class RaceTests
 			Assert.Contains("MENU_MAIN", ann.Do("press OnClick_Multi_Menu"));
 			Assert.Contains("\"Player left the room.\"", bob.WaitFor("POPUP_NTF_LEAVEROOM", 5));
 		}
+	}
+}
+
+public class RoomTests
+{
+	static string Popup()
+	{
+		return Harness.Gui.popupWait.GetComponentInChildren<UILabel>().text;
+	}
+
+	[Fact]
+	public void WithNoOpponentTheQuickStartTimesOut()
+	{
+		Harness.Launch();
+		Harness.Press("OnClickLobby");
+		Harness.Press("OnClick_Lobby_QuickStart");
+		Harness.Wait(9f);
+		Assert.Equal(ePopupMenu.POPUP_NTF_1ON1_WAITTING, Constants.currentPopup);
+		Harness.Wait(1.5f);
+		Assert.Equal("Connect Fail. Plz Try Again!", Popup());
+		Harness.Press("OnClick_Wait_Confirm");
+		Assert.Equal(ePopupMenu.POPUP_NONE, Constants.currentPopup);
+		Assert.Equal(eGameType.GAME_SINGLE, Constants.gameType);
+	}
+
+	[Fact]
+	public void InvitationsAreDeclinedAcceptedOrTakenFromTheInbox()
+	{
+		string port = Harness.FreePort();
+		using (Copy bob = new Copy("Bob", port))
+		{
+			Harness.Launch(null, port);
+			Game.paced = true;
+			Harness.Press("OnClickLobby");
+			Harness.Press("OnClick_Lobby_Invite");
+			Assert.Equal("Waiting for Friend", Popup());
+			bob.WaitFor("\"Player is challenging you to a race!", 5);
+			bob.Do("press OnClick_Wait_Cancel");
+			Harness.Wait(0.5f);
+			Assert.Equal("Connect Fail. Plz Try Again!", Popup());
+			Harness.Press("OnClick_Wait_Confirm");
+
+			Harness.Press("OnClickLobby");
+			Harness.Press("OnClick_Lobby_Invite");
+			bob.WaitFor("is challenging you", 5);
+			bob.Do("press OnClick_Wait_Confirm");
+			Harness.Wait(0.5f);
+			Assert.Equal(ePopupMenu.POPUP_NTF_ROOM_GAME, Constants.currentPopup);
+			Assert.Contains("[Player  win 0  coin 0]", bob.WaitFor("POPUP_NTF_ROOM_GAME", 3));
+			Harness.Press("OnClick_Room_Close");
+			bob.WaitFor("Player left the room.", 3);
+			bob.Do("press OnClick_Wait_Confirm");
+
+			bob.Do("press OnClickLobby");
+			Harness.Press("OnClickLobby");
+			Harness.Press("OnClick_Lobby_Invite");
+			Assert.Contains("POPUP_LOBBY", bob.Do("wait 1"));
+			bob.Do("press OnClick_Lobby_InBox");
+			Harness.Wait(0.5f);
+			Assert.Equal(ePopupMenu.POPUP_NTF_ROOM_GAME, Constants.currentPopup);
+		}
+	}
+
+	[Fact]
+	public void TheHostsMapAndAFlapSurviveTheirStrings()
+	{
+		Constants.MakeMap();
+		string map = Constants.multiPlayMap;
+		Assert.Equal(34, map.Split('.').Length - 1);
+		Constants.isHost = true;
+		Constants.setupMap(map);
+		Assert.False(Constants.isHost);
+		for (int id = 0; id < 7; id++)
+		{
+			Assert.Equal(5, Constants.mapList.FindAll(m => m == id).Count);
+		}
+
+		PlayerGameInfo sent = new PlayerGameInfo();
+		sent.Id = "p1";
+		sent.name = "Ann";
+		sent.point = 3;
+		sent.live = false;
+		sent.touchGameTime = 1.5f;
+		sent.currentY = 7.25f;
+		PlayerGameInfo got = new PlayerGameInfo();
+		got.ToInfoClass(eMessage.MSG_GAME_INFO + "|" + sent.ToInfoString());
+		Assert.Equal("p1|Ann|3|False|1.5|7.25|0", got.ToInfoString());
 	}
 }

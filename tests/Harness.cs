@@ -99,7 +99,7 @@ public static class Harness
 	public static void Press(string handler, string button = null)
 	{
 		Assert.True(Game.Press(handler, button), handler + " can't be pressed");
-		Game.Run(Engine.FRAME_TIME);
+		Game.Run(0.1f);
 	}
 
 	/// <summary>From the main menu: start, and touch past the ready screen.</summary>

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -61,8 +62,8 @@ public static class Scenes
 		gm.sky_2 = Strip("Sky_2", 22.5f, 11f, 10f).AddComponent<Sky>();
 		gm.weed_1 = Strip("Weed_1", 0f, 1f, 0f).AddComponent<Weed>();
 		gm.weed_2 = Strip("Weed_2", 16f, 1f, 0f).AddComponent<Weed>();
-		gm.mountain_1 = Strip("Mountain_1", 0f, 5f, 8f).AddComponent<Mountain>();
-		gm.mountain_2 = Strip("Mountain_2", 20f, 5f, 8f).AddComponent<Mountain>();
+		gm.mountain_1 = Serialized(Strip("Mountain_1", 0f, 5f, 8f).AddComponent<Mountain>(), "BASE_Y", 5f, "BASE_Z", 8f);
+		gm.mountain_2 = Serialized(Strip("Mountain_2", 20f, 5f, 8f).AddComponent<Mountain>(), "BASE_Y", 5f, "BASE_Z", 8f);
 
 		GameObject ui = Make("UI Root", null, 0f, -10000f, 0f);
 		GUIMgr gui = ui.AddComponent<GUIMgr>();
@@ -275,6 +276,16 @@ public static class Scenes
 		GameObject go = Make(name, null, x, y, z);
 		go.AddComponent<Renderer>();
 		return go;
+	}
+
+	/// <summary>Sets [SerializeField] fields, name and value by turns, as the editor saves them.</summary>
+	static T Serialized<T>(T component, params object[] fields) where T : Component
+	{
+		for (int i = 0; i < fields.Length; i += 2)
+		{
+			typeof(T).BaseType.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, fields[i + 1]);
+		}
+		return component;
 	}
 
 	static GameObject ScoreDisplay<T>(GameObject ui, string name) where T : ScoreMgr, new()

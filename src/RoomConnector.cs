@@ -31,6 +31,8 @@ public class RoomConnector : RealTimeMultiplayerListener
 	private bool isOtherStart;
 	private bool isMyReady;
 	private bool isOtherReady;
+	private bool isMyResult;
+	private bool isOtherResult;
 	private float pipeTime;
 
 	public static RoomConnector Instance
@@ -235,6 +237,8 @@ public class RoomConnector : RealTimeMultiplayerListener
 		isOtherStart = false;
 		isMyReady = false;
 		isOtherReady = false;
+		isMyResult = false;
+		isOtherResult = false;
 		pipeTime = PIPE_CREATE_TIME;
 		Constants.currentMapFocus = 0;
 		Constants.gameType = eGameType.GAME_MULTIPLAY;
@@ -282,12 +286,24 @@ public class RoomConnector : RealTimeMultiplayerListener
 	}
 
 	/// <summary>
-	/// This side's race is over: the other side learns it and this side shows its result.
+	/// This side's race is over and the other side learns it. The result screen opens once both
+	/// sides have sent theirs: the loser's first, the winner's after WinResult.
 	/// </summary>
 	public void OnResultGame()
 	{
+		isMyResult = true;
 		Send(eMessage.MSG_GAME_RESULT.ToString());
-		myGameMgr.SetGameState(eGameState.GAME_RESULT);
+		ShowResult();
+	}
+
+	private void ShowResult()
+	{
+		if(isMyResult && isOtherResult)
+		{
+			isMyResult = false;
+			isOtherResult = false;
+			myGameMgr.SetGameState(eGameState.GAME_RESULT);
+		}
 	}
 
 	public void OnRealTimeMessageReceived(bool isReliable, string senderId, byte[] data)
@@ -333,7 +349,9 @@ public class RoomConnector : RealTimeMultiplayerListener
 			myGameMgr.OnRecvGameMessage(eMessage.MSG_GAME_PIPE_INFO);
 			break;
 		case eMessage.MSG_GAME_RESULT:
+			isOtherResult = true;
 			myGameMgr.OnRecvGameMessage(eMessage.MSG_GAME_RESULT);
+			ShowResult();
 			break;
 		}
 	}

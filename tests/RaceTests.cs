@@ -90,20 +90,22 @@ public class RaceTests
 	static string Both(Copy first, Copy second, string text, string command)
 	{
 		string screen = "";
+		string other = "";
 		for (int i = 0; i < 40; i++)
 		{
 			first.Do(command);
 			screen = first.Do("wait 0.3");
-			if (second.Do("wait 0.3").Contains(text) && screen.Contains(text))
+			other = second.Do("wait 0.3");
+			if (other.Contains(text) && screen.Contains(text))
 			{
 				return screen;
 			}
 		}
-		throw new TimeoutException("no \"" + text + "\" on both screens:\n" + screen);
+		throw new TimeoutException("no \"" + text + "\" on both screens:\n" + screen + "\n" + other);
 	}
 
 	[Fact]
-	public void TwoCopiesJoinRaceAndTheFirstBirdDownLoses()
+	public void TwoCopiesJoinRaceRematchAndLeave()
 	{
 		string port = Harness.FreePort();
 		using (Copy ann = new Copy("Ann", port))
@@ -117,9 +119,10 @@ public class RaceTests
 			Assert.Contains("[Ann  win 0  coin 0]", room);
 			Assert.Contains("[Bob  win 0  coin 0]", room);
 
+			Assert.Contains("room bird Icon_Bluebird", bob.Do("press OnClick_Lobby_Right"));
 			ann.Do("press OnClick_Room_Start");
 			bob.Do("press OnClick_Room_Start");
-			Both(ann, bob, "PlayCount(Ready)", "wait 0.5");
+			Assert.Contains("other bird skin 1 Icon_Bluebird", Both(ann, bob, "PlayCount(Ready)", "wait 0.5"));
 			ann.Do("touch");
 			bob.Do("touch");
 			Both(bob, ann, "GAME_PLAY", "touch");
@@ -131,7 +134,14 @@ public class RaceTests
 			Assert.Contains("winCount=1", File.ReadAllText(Path.Combine(ann.SaveDir, "prefs.txt")));
 
 			ann.Do("wait 1");
-			Assert.Contains("MENU_MAIN", ann.Do("press OnClick_Multi_Menu"));
+			bob.Do("wait 1");
+			ann.Do("press OnClick_Multi_Start");
+			bob.Do("press OnClick_Multi_Start");
+			Both(ann, bob, "PlayCount(Ready)", "wait 0.5");
+			ann.Do("touch");
+			bob.Do("touch");
+			Both(ann, bob, "GAME_PLAY", "touch");
+			Assert.Contains("MENU_MAIN", ann.Do("press OnClickStop"));
 			Assert.Contains("\"Player left the room.\"", bob.WaitFor("POPUP_NTF_LEAVEROOM", 5));
 		}
 	}

@@ -127,28 +127,14 @@ namespace GooglePlayGames
 		{
 			if (kept == null)
 			{
-				kept = new Dictionary<string, string>();
-				if (File.Exists(FilePath))
-				{
-					foreach (string line in File.ReadAllLines(FilePath))
-					{
-						int split = line.IndexOf('=');
-						kept[line.Substring(0, split)] = line.Substring(split + 1);
-					}
-				}
+				kept = SavedFile.Read(FilePath);
 			}
 			return kept;
 		}
 
 		private void Save()
 		{
-			Directory.CreateDirectory(Application.persistentDataPath);
-			List<string> lines = new List<string>();
-			foreach (KeyValuePair<string, string> pair in kept)
-			{
-				lines.Add(pair.Key + "=" + pair.Value);
-			}
-			File.WriteAllLines(FilePath, lines);
+			SavedFile.Write(FilePath, kept);
 		}
 	}
 

@@ -20,15 +20,7 @@ namespace UnityEngine
 			{
 				if (values == null)
 				{
-					values = new Dictionary<string, string>();
-					if (File.Exists(FilePath))
-					{
-						foreach (string line in File.ReadAllLines(FilePath))
-						{
-							int split = line.IndexOf('=');
-							values[line.Substring(0, split)] = line.Substring(split + 1);
-						}
-					}
+					values = SavedFile.Read(FilePath);
 				}
 				return values;
 			}
@@ -53,13 +45,36 @@ namespace UnityEngine
 		public static void SetString(string key, string value)
 		{
 			Values[key] = value ?? "";
-			Directory.CreateDirectory(Application.persistentDataPath);
+			SavedFile.Write(FilePath, Values);
+		}
+	}
+
+	/// <summary>A file of key=value lines, in the stand-ins' save folder.</summary>
+	internal static class SavedFile
+	{
+		public static Dictionary<string, string> Read(string path)
+		{
+			Dictionary<string, string> values = new Dictionary<string, string>();
+			if (File.Exists(path))
+			{
+				foreach (string line in File.ReadAllLines(path))
+				{
+					int split = line.IndexOf('=');
+					values[line.Substring(0, split)] = line.Substring(split + 1);
+				}
+			}
+			return values;
+		}
+
+		public static void Write(string path, Dictionary<string, string> values)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
 			List<string> lines = new List<string>();
-			foreach (KeyValuePair<string, string> pair in Values)
+			foreach (KeyValuePair<string, string> pair in values)
 			{
 				lines.Add(pair.Key + "=" + pair.Value);
 			}
-			File.WriteAllLines(FilePath, lines);
+			File.WriteAllLines(path, lines);
 		}
 	}
 

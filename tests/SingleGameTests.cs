@@ -78,6 +78,26 @@ public class SingleGameTests
 		Assert.NotEqual(skyX, Harness.Mgr.sky_1.transform.localPosition.x);
 		Assert.InRange(Camera.main.transform.localPosition.y, 5f, 8.8f);
 	}
+
+	[Fact]
+	public void ALongRunBringsMovingPipesBigPipesAndTheCoinRush()
+	{
+		Harness.Launch();
+		Harness.Gui.scrollButton.Drag(0f);
+		Harness.StartGame();
+		bool moving = false;
+		bool big = false;
+		bool rush = false;
+		while (Harness.Mgr.createPipeCount < 55 && Constants.gameState == eGameState.GAME_PLAY)
+		{
+			Harness.Fly(0.5f);
+			moving |= Engine.FindAll<Pipe>().Exists(p => p.isPlay && p.isMoving != ePipeLevel.PIPE_LEVEL_NORMAL);
+			big |= Engine.FindAll<Pipes>().Exists(p => p.isPlay);
+			rush |= Engine.FindAll<CoinRush>().Count > 0;
+		}
+		Assert.Equal(eGameState.GAME_PLAY, Constants.gameState);
+		Assert.True(moving && big && rush);
+	}
 }
 
 public class GameOverTests

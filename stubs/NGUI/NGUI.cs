@@ -52,7 +52,7 @@ public class UIScrollBar : MonoBehaviour
 		{
 			return false;
 		}
-		scrollValue = Mathf01(value);
+		scrollValue = Clamp01(value);
 		if (onDragFinished != null)
 		{
 			onDragFinished();
@@ -60,7 +60,7 @@ public class UIScrollBar : MonoBehaviour
 		return true;
 	}
 
-	private static float Mathf01(float value)
+	private static float Clamp01(float value)
 	{
 		return value < 0f ? 0f : (value > 1f ? 1f : value);
 	}

@@ -43,14 +43,8 @@ namespace UnityEngine
 
 		public static T Find<T>() where T : Component
 		{
-			foreach (GameObject go in objects)
-			{
-				if (go.GetComponent<T>() != null)
-				{
-					return go.GetComponent<T>();
-				}
-			}
-			return null;
+			List<T> found = FindAll<T>();
+			return found.Count > 0 ? found[0] : null;
 		}
 
 		public static List<T> FindAll<T>() where T : Component

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Text;
@@ -6,19 +7,25 @@ using System.Threading;
 using UnityEngine;
 
 /// <summary>
-/// The host: starts the promo scene as the game does, lets it close itself into GameScene, then runs
-/// frames of 1/60 s of game time for the commands read from standard input and prints what a player
-/// would see after each. End of input, quit, or the game's own Quit ends it.
+/// The host: starts the promo scene as the game does, then runs frames of 1/60 s of game time for the
+/// commands read from standard input, on the promotion while it stays up and then on GameScene, and
+/// prints what a player would see after each. End of input, quit, or the game's own Quit ends it.
 /// </summary>
 public static class Game
 {
 	/// <summary>Frames keep to the clock; tests step them at once.</summary>
 	public static bool paced = true;
 
+	/// <summary>Until the promotion gives way to GameScene.</summary>
+	static bool promo;
+
 	public static void Main()
 	{
 		Launch();
-		Console.WriteLine(Screen());
+		if (!promo)
+		{
+			Console.WriteLine(Screen());
+		}
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null)
 		{
@@ -33,16 +40,17 @@ public static class Game
 
 	public static void Launch()
 	{
+		promo = true;
 		Scenes.Register();
 		Engine.LoadScene("Promo");
 		Console.WriteLine(Screen());
-		while (Engine.sceneName != "GameScene" && !Engine.quit)
-		{
-			Run(Engine.FRAME_TIME);
-		}
-		Run(1f);
+		Run(Engine.FRAME_TIME);
 	}
 
+	/// <summary>
+	/// Runs frames for that much game time; once the promotion has loaded GameScene, a second more lets
+	/// it sign in and show the main menu.
+	/// </summary>
 	public static void Run(float seconds)
 	{
 		Stopwatch clock = Stopwatch.StartNew();
@@ -55,6 +63,11 @@ public static class Game
 			{
 				Thread.Sleep(ahead);
 			}
+		}
+		if (promo && Engine.sceneName == "GameScene")
+		{
+			promo = false;
+			Run(1f);
 		}
 	}
 
@@ -80,7 +93,8 @@ public static class Game
 		}
 		else if (word[0] == "drag" && word.Length > 1)
 		{
-			Done(Engine.Find<UIScrollBar>().Drag(float.Parse(word[1], CultureInfo.InvariantCulture)), "the level slider");
+			UIScrollBar slider = Engine.Find<UIScrollBar>();
+			Done(slider != null && slider.Drag(float.Parse(word[1], CultureInfo.InvariantCulture)), "the level slider");
 		}
 		else if (word[0] == "press" && word.Length > 1)
 		{
@@ -168,7 +182,71 @@ public static class Game
 		{
 			s.Append("\n  " + Bird("other bird", gm.atherBird));
 		}
+		if (Constants.gameState == eGameState.GAME_PLAY)
+		{
+			s.Append("\n  ahead: " + Ahead(gm.myBird));
+		}
 		return s.ToString();
+	}
+
+	/// <summary>
+	/// The pipes and big pipes in play that the bird has not passed, by x, each with the opening between
+	/// the tops and bottoms of its two colliders; then the coin-rush coins still to take.
+	/// </summary>
+	static string Ahead(FlappyBird bird)
+	{
+		Collider body = bird.GetComponent<Collider>();
+		float passed = bird.transform.position.x + body.center.x - body.size.x / 2f;
+		List<KeyValuePair<float, string>> ahead = new List<KeyValuePair<float, string>>();
+		foreach (Pipe pipe in Engine.FindAll<Pipe>())
+		{
+			Opening(ahead, pipe.isPlay, "pipe", pipe.topTransform, pipe.bottomTransform, passed);
+		}
+		foreach (Pipes pipes in Engine.FindAll<Pipes>())
+		{
+			Opening(ahead, pipes.isPlay, "big pipe", pipes.bottomBodyTransform, pipes.topBodyTransform, passed);
+		}
+		ahead.Sort((a, b) => a.Key.CompareTo(b.Key));
+		List<string> seen = ahead.ConvertAll(one => one.Value);
+		int coins = 0;
+		float left = float.MaxValue, right = float.MinValue, low = float.MaxValue, high = float.MinValue;
+		foreach (CoinRush rush in Engine.FindAll<CoinRush>())
+		{
+			foreach (Coin coin in rush.GetComponentsInChildren<Coin>())
+			{
+				Vector3 at = coin.transform.position;
+				if (at.x >= passed)
+				{
+					coins++;
+					left = Math.Min(left, at.x);
+					right = Math.Max(right, at.x);
+					low = Math.Min(low, at.y);
+					high = Math.Max(high, at.y);
+				}
+			}
+		}
+		if (coins > 0)
+		{
+			seen.Add("coin rush " + coins + " coins x " + F(left) + ".." + F(right) + " y " + F(low) + ".." + F(high));
+		}
+		return seen.Count > 0 ? string.Join("  ", seen) : "-";
+	}
+
+	static void Opening(List<KeyValuePair<float, string>> ahead, bool isPlay, string what, Transform lower, Transform upper, float passed)
+	{
+		Collider under = lower.GetComponent<Collider>();
+		Collider over = upper.GetComponent<Collider>();
+		float x = lower.position.x + under.center.x;
+		if (isPlay && x + under.size.x / 2f >= passed)
+		{
+			ahead.Add(new KeyValuePair<float, string>(x, what + " x " + F(x) + " opening " + F(lower.position.y + under.center.y + under.size.y / 2f)
+				+ ".." + F(upper.position.y + over.center.y - over.size.y / 2f)));
+		}
+	}
+
+	static string F(float value)
+	{
+		return value.ToString("F2", CultureInfo.InvariantCulture);
 	}
 
 	static string Shown(GameObject display)

@@ -39,7 +39,7 @@ public static class Harness
 		return Directory.CreateTempSubdirectory("game-test-").FullName;
 	}
 
-	public static void Launch(string saveDir = null, string racePort = null)
+	public static void Launch(string saveDir = null, string racePort = null, int seed = 7)
 	{
 		if (first == null)
 		{
@@ -69,7 +69,7 @@ public static class Harness
 		}
 		Environment.SetEnvironmentVariable("RACE_PORT", racePort ?? FreePort());
 		Environment.SetEnvironmentVariable("GAME_SAVE_DIR", saveDir ?? NewSaveDir());
-		typeof(UnityEngine.Random).GetField("generator", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new System.Random(7));
+		typeof(UnityEngine.Random).GetField("generator", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new System.Random(seed));
 		output = new StringWriter();
 		Console.SetOut(output);
 		Game.paced = false;

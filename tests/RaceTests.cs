@@ -23,7 +23,15 @@ public sealed class Copy : IDisposable
 		process = Process.Start(start);
 		process.OutputDataReceived += (sender, e) => { lock (lines) { lines.Add(e.Data); } };
 		process.BeginOutputReadLine();
-		Until("state ", 30f);
+		// Closes the promotion where it stayed up; where it closed at once, the button is gone.
+		process.StandardInput.WriteLine("press OnClickClose");
+		Until("> press OnClickClose", 30f);
+		int pressed;
+		lock (lines)
+		{
+			pressed = lines.IndexOf("> press OnClickClose");
+		}
+		Until("state ", 30f, pressed);
 	}
 
 	public string SaveDir { get { return process.StartInfo.Environment["GAME_SAVE_DIR"]; } }

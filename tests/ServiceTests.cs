@@ -141,10 +141,23 @@ public class ServiceTests
 		Assert.Equal(eGameState.GAME_RESULT, Constants.gameState);
 		Harness.Wait(1.2f);
 		Assert.Equal(eGameState.GAME_PAUSE, Constants.gameState);
+	}
 
-		Engine.LoadScene("Promo");
-		Harness.Press("OnClickAd");
-		Assert.Equal("GameScene", Engine.sceneName);
+	/// <summary>Seeds 1 and 3 draw 24 and 29 in FullAdManager.Awake, so the promotion stays up.</summary>
+	[Fact]
+	public void APromotionThatStaysUpTakesItsAdButtonOrClosesItselfAfterFiveSeconds()
+	{
+		Harness.Launch(seed: 1);
+		Assert.Equal("Promo", Engine.sceneName);
+		Game.Do("press OnClickAd");
+		Assert.Contains("[open url] market://details?id=com.zalmevel.bird3d", Printed());
+		Assert.Equal(eMenuState.MENU_MAIN, Constants.currentMenu);
+
+		Harness.Launch(seed: 3);
+		Game.Do("wait 4.9");
+		Assert.Equal("Promo", Engine.sceneName);
+		Game.Do("wait 0.2");
+		Assert.Equal(eMenuState.MENU_MAIN, Constants.currentMenu);
 	}
 
 	[Fact]

@@ -249,7 +249,8 @@ public static class Game
 		return value.ToString("F2", CultureInfo.InvariantCulture);
 	}
 
-	static string Shown(GameObject display)
+	/// <summary>A score display's number, or - while it is hidden.</summary>
+	public static string Shown(GameObject display)
 	{
 		UILabel label = display.GetComponent<ScoreMgr>().scoreLabel;
 		return label.gameObject.activeInHierarchy ? label.text : "-";

@@ -102,12 +102,6 @@ public class SingleGameTests
 
 public class GameOverTests
 {
-	static string Shown(GameObject display)
-	{
-		UILabel label = display.GetComponent<ScoreMgr>().scoreLabel;
-		return label.gameObject.activeInHierarchy ? label.text : "-";
-	}
-
 	[Fact]
 	public void CrashShowsTheResultAndKeepsTheBestScorePerLevel()
 	{
@@ -119,8 +113,8 @@ public class GameOverTests
 		Harness.Crash();
 		Assert.Equal(eBirdState.BIRD_DIE, Harness.Bird.currentBirdState);
 		Assert.True(Harness.Gui.resultMenuStart.activeInHierarchy);
-		Assert.Equal(score.ToString(), Shown(Harness.Mgr.resultScoreManager));
-		Assert.Equal(score.ToString(), Shown(Harness.Mgr.bestScoreManager));
+		Assert.Equal(score.ToString(), Game.Shown(Harness.Mgr.resultScoreManager));
+		Assert.Equal(score.ToString(), Game.Shown(Harness.Mgr.bestScoreManager));
 		Assert.True(Harness.Mgr.bestScoreManager.GetComponent<NewImage>().newImage.activeSelf);
 		Assert.Equal(score, PlayerPrefs.GetInt("bestScore", 0));
 		Assert.True(Harness.Bird.transform.position.y >= 0.49f);
@@ -130,8 +124,8 @@ public class GameOverTests
 		Assert.Equal(eGameState.GAME_PAUSE, Constants.gameState);
 		Harness.Touch();
 		Harness.Crash();
-		Assert.Equal("0", Shown(Harness.Mgr.resultScoreManager));
-		Assert.Equal(score.ToString(), Shown(Harness.Mgr.bestScoreManager));
+		Assert.Equal("0", Game.Shown(Harness.Mgr.resultScoreManager));
+		Assert.Equal(score.ToString(), Game.Shown(Harness.Mgr.bestScoreManager));
 		Assert.False(Harness.Mgr.bestScoreManager.GetComponent<NewImage>().newImage.activeSelf);
 
 		Harness.Press("OnClickMenu");
@@ -156,10 +150,10 @@ public class GameOverTests
 		Harness.Crash();
 		int coins = Constants.coinCount;
 		Assert.True(coins > 0);
-		Assert.Equal(coins.ToString(), Shown(Harness.Mgr.resultCoinScoreManager));
+		Assert.Equal(coins.ToString(), Game.Shown(Harness.Mgr.resultCoinScoreManager));
 		Harness.Launch(save);
 		Assert.Equal(coins, Constants.coinCount);
-		Assert.Equal(coins.ToString(), Shown(Harness.Mgr.coinScoreManager));
+		Assert.Equal(coins.ToString(), Game.Shown(Harness.Mgr.coinScoreManager));
 	}
 
 	[Fact]

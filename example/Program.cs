@@ -21,6 +21,8 @@ public static class Game
 
 	public static void Main()
 	{
+		// Each screen goes out in one write, so that a program reading it never sees half of one.
+		Console.SetOut(new System.IO.StreamWriter(Console.OpenStandardOutput(), new UTF8Encoding(false), 1 << 16) { AutoFlush = true });
 		Launch();
 		if (!promo)
 		{

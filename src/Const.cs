@@ -612,11 +612,11 @@ public class PlayerGameInfo
 		}
 		if(arr[5] != null)
 		{
-			touchGameTime = float.Parse(arr[5]);
+			touchGameTime = float.Parse(arr[5], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		if(arr[6] != null)
 		{
-			currentY = float.Parse(arr[6]);
+			currentY = float.Parse(arr[6], System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 	
@@ -627,10 +627,9 @@ public class PlayerGameInfo
 	/// </summary>
 	public string ToInfoString()
 	{
-		// The floats are formatted with the current culture and parsed back with the current
-		// culture, so both peers must use the same decimal separator, and a name containing '|'
-		// shifts every later field.
-		string message = string.Format("{0}|{1}|{2}|{3}|{4}|{5}|{6}",
+		// The floats are formatted and parsed back in the invariant culture, so peers with
+		// different decimal separators agree; a name containing '|' shifts every later field.
+		string message = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}|{1}|{2}|{3}|{4}|{5}|{6}",
 		                               Id, name, point, live, touchGameTime, currentY, win);
 
 		return message;

@@ -120,7 +120,7 @@ public class FlappyBird : MonoBehaviour
 	{
 		myRigidbody.useGravity = false;
 		myTransform.localPosition = new Vector3(BIRD_START_POS_X, 10.4f, 0.0f);
-		currentBirdSkin = 0;
+		currentBirdSkin = -1;
 		currentBirdState = eBirdState.BIRD_IDLE;
 		Constants.birdMgrSubState = 0;
 		
@@ -461,8 +461,8 @@ public class FlappyBird : MonoBehaviour
 				
 				if( SUB_STATE_VALUE == 0 )
 				{
-					// Init resets the skin index to 0, so the ChangeSkin call on the following
-					// frames will activate the model again whenever the wanted skin differs.
+					// Init clears the skin index, so the ChangeSkin call on the following frames
+					// activates the wanted model, texture and effect again.
 					Init();
 					
 					// Keys are 0 to 7 and filled in order in Awake, so indexing by loop counter

@@ -561,7 +561,9 @@ public class GameManager : MonoBehaviour
 
 		if(myBird != null) {
 			if(myBird.currentBirdState != eBirdState.BIRD_DIE) {
+				Constants.coinCount += gameCoin;
 				gameCoin *= 2;
+				coinScoreManager.GetComponent<BigScoreMgr>().OnScoreUpdate(Constants.coinCount);
 				myBird.BirdWinResult();
 				CameraInitPosition();
 				SendResultMsg();

@@ -84,6 +84,8 @@ public class Pipe : MonoBehaviour
 		isCreate = false;
 		
 		currentTime = 0f;
+		currentMoveValue = 0f;
+		movingCount = 0;
 		
 		coin.gameObject.SetActive (false);
 		
@@ -156,6 +158,7 @@ public class Pipe : MonoBehaviour
 			|| isMoving == ePipeLevel.PIPE_LEVEL_SLOWLY) {
 			// Sliding pipes that start low (rand 4 or less) move up and the rest move down, so
 			// they slide toward the middle instead of off the screen.
+			isUpMoving = false;
 			if(rand <= 4) {
 				isUpMoving = true;
 			}

@@ -113,9 +113,10 @@ public static class Harness
 	}
 
 	/// <summary>
-	/// Plays as a player would: flaps whenever the bird sinks below the middle of the next opening.
+	/// Plays as a player would: flaps whenever the bird sinks below the middle of the next opening,
+	/// by more than below.
 	/// </summary>
-	public static void Fly(float seconds)
+	public static void Fly(float seconds, float below = 1f)
 	{
 		for (int frame = 0; frame < seconds / Engine.FRAME_TIME && Constants.gameState == eGameState.GAME_PLAY; frame++)
 		{
@@ -139,7 +140,7 @@ public static class Harness
 					target = (4f + pipes.topBodyTransform.localPosition.y) / 2f;
 				}
 			}
-			if (Bird.transform.position.y < target - 1f)
+			if (Bird.transform.position.y < target - below)
 			{
 				Engine.Touch();
 			}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using UnityEngine;
@@ -153,6 +154,77 @@ public class RaceTests
 			Assert.Contains("\"Player left the room.\"", bob.WaitFor("POPUP_NTF_LEAVEROOM", 5));
 		}
 	}
+
+	/// <summary>
+	/// Flaps a copy's bird, as Harness.Fly does, to keep it over the next opening on its screen, so
+	/// that it hits that pipe and leaves the pipe's coin alone.
+	/// </summary>
+	static void FlyOver(Copy copy)
+	{
+		string[] screen = copy.Do("wait 0.1").Split('\n');
+		string bird = Array.Find(screen, l => l.StartsWith("  bird "));
+		string ahead = Array.Find(screen, l => l.StartsWith("  ahead: ")) ?? "";
+		float target = 9f;
+		int at = ahead.IndexOf("..");
+		if (at >= 0)
+		{
+			target = float.Parse(ahead.Substring(at + 2).Split(' ')[0], CultureInfo.InvariantCulture) + 2f;
+		}
+		if (float.Parse(bird.Substring(bird.LastIndexOf(' ') + 1), CultureInfo.InvariantCulture) < target)
+		{
+			copy.Do("touch");
+		}
+	}
+
+	[Fact]
+	public void TheWinnerOfARaceKeepsItsCoinsTwice()
+	{
+		string port = Harness.FreePort();
+		using (Copy bob = new Copy("Bob", port))
+		{
+			Harness.Launch(null, port);
+			Game.paced = true;
+			Harness.Press("OnClickLobby");
+			Harness.Press("OnClick_Lobby_QuickStart");
+			bob.Do("press OnClickLobby");
+			bob.Do("press OnClick_Lobby_QuickStart");
+			for (int i = 0; i < 20 && !bob.Do("wait 0.3").Contains("POPUP_NTF_ROOM_GAME"); i++)
+			{
+				Harness.Wait(0.3f);
+			}
+			Harness.Wait(0.3f);
+			Harness.Press("OnClick_Room_Start");
+			bob.Do("press OnClick_Room_Start");
+			Harness.Wait(0.3f);
+			bob.Do("wait 0.3");
+			Harness.Touch();
+			bob.Do("touch");
+			for (int i = 0; i < 20 && Constants.gameState != eGameState.GAME_PLAY; i++)
+			{
+				Harness.Wait(0.3f);
+				bob.Do("wait 0.3");
+			}
+			// Bob hits the first pipe; this player flies through it and takes its coin.
+			for (int i = 0; i < 50 && Constants.coinCount == 0; i++)
+			{
+				Harness.Fly(0.1f, 1.5f);
+				FlyOver(bob);
+			}
+			int taken = Constants.coinCount;
+			Assert.True(taken > 0);
+			// This player keeps flying until the race's result.
+			for (int i = 0; i < 100 && Constants.gameState != eGameState.GAME_RESULT; i++)
+			{
+				Harness.Fly(0.1f);
+				bob.Do("wait 0.1");
+			}
+			Harness.Wait(0.5f);
+			Assert.True(Harness.Gui.resultMultiMenu.getWin());
+			Assert.Equal(2 * taken, Constants.coinCount);
+			Assert.Equal((2 * taken).ToString(), Game.Shown(Harness.Mgr.coinScoreManager));
+			Assert.Equal(2 * taken, PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_COIN_KEY, 0));
+		}
+	}
 }
 
 public class RoomTests
@@ -239,5 +311,20 @@ public class RoomTests
 		PlayerGameInfo got = new PlayerGameInfo();
 		got.ToInfoClass(eMessage.MSG_GAME_INFO + "|" + sent.ToInfoString());
 		Assert.Equal("p1|Ann|3|False|1.5|7.25|0", got.ToInfoString());
+
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			string german = sent.ToInfoString();
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			got.ToInfoClass(eMessage.MSG_GAME_INFO + "|" + german);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Equal(1.5f, got.touchGameTime);
+		Assert.Equal(7.25f, got.currentY);
 	}
 }

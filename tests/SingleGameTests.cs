@@ -94,6 +94,11 @@ public class SingleGameTests
 			moving |= Engine.FindAll<Pipe>().Exists(p => p.isPlay && p.isMoving != ePipeLevel.PIPE_LEVEL_NORMAL);
 			big |= Engine.FindAll<Pipes>().Exists(p => p.isPlay);
 			rush |= Engine.FindAll<CoinRush>().Count > 0;
+			// A sliding pipe moves toward the middle: up when its top pipe starts low, else down.
+			foreach (Pipe pipe in Engine.FindAll<Pipe>())
+			{
+				Assert.True(!pipe.isPlay || (pipe.topTransform.localPosition.y > 0.5f ? pipe.transform.position.y <= 0f : pipe.transform.position.y >= 0f));
+			}
 		}
 		Assert.Equal(eGameState.GAME_PLAY, Constants.gameState);
 		Assert.True(moving && big && rush);

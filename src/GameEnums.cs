@@ -12,7 +12,7 @@ public enum eGameState
 
 /// <summary>
 /// In level-slider order, 0 to 5, which is also the order of Constants.leaderboardID; the saved
-/// default 1 is NORMAL. GAME_CHILD is the beginner level's other name.
+/// default 1 is NORMAL.
 /// </summary>
 public enum eGameLevel
 {
@@ -23,18 +23,12 @@ public enum eGameLevel
 	GAME_UPDOWN,
 	GAME_UPDOWN_HELL,
 	NONE,
-	GAME_CHILD = GAME_EASY,
 }
 
-/// <summary>
-/// GAME_ONEPLAY and GAME_MODE are other names of the single game.
-/// </summary>
 public enum eGameType
 {
 	GAME_SINGLE,
 	GAME_MULTIPLAY,
-	GAME_ONEPLAY = GAME_SINGLE,
-	GAME_MODE = GAME_SINGLE,
 }
 
 public enum eMenuState

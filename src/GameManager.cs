@@ -143,7 +143,7 @@ public class GameManager : MonoBehaviour
 	{
 		playCountLabel.gameObject.SetActive(false);
 		
-		if(Constants.gameType == eGameType.GAME_ONEPLAY)
+		if(Constants.gameType == eGameType.GAME_SINGLE)
 		{
 			if(Constants.gameLevel == eGameLevel.GAME_EASY)
 			{							// 초보자 
@@ -217,7 +217,7 @@ public class GameManager : MonoBehaviour
 			
 			movePipeStartCount = 25;
 		}
-		if(Constants.gameType == eGameType.GAME_ONEPLAY)
+		if(Constants.gameType == eGameType.GAME_SINGLE)
 			CreatePipe();
 		
 		OnScoreUpdate(0);
@@ -357,7 +357,7 @@ public class GameManager : MonoBehaviour
 				
 				isPipes = false;
 				playCountLabel.gameObject.SetActive(false);
-				if(Constants.gameType == eGameType.GAME_ONEPLAY) {
+				if(Constants.gameType == eGameType.GAME_SINGLE) {
 					StartCoroutine("ShowResult");
 				} else {
 					StartCoroutine("ShowResult_multi");
@@ -601,7 +601,7 @@ public class GameManager : MonoBehaviour
 	public void CreatePipe()
 	{
 		// 게임 타입에 따른 분기 처리 
-		if(Constants.gameType == eGameType.GAME_ONEPLAY)
+		if(Constants.gameType == eGameType.GAME_SINGLE)
 		{
 			if(Constants.gameLevel == eGameLevel.GAME_EASY || Constants.gameLevel == eGameLevel.GAME_NORMAL
 			   || Constants.gameLevel == eGameLevel.GAME_HELL || Constants.gameLevel == eGameLevel.GAME_INFERNO)

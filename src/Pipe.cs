@@ -97,7 +97,7 @@ public class Pipe : MonoBehaviour
 		int rand = 0;
 		
 		// set gameLevel pipe size
-		if (Constants.gameType == eGameType.GAME_MODE) {
+		if (Constants.gameType == eGameType.GAME_SINGLE) {
 			if(Constants.gameLevel == eGameLevel.GAME_EASY) {
 				pipeGap = 20.5f;
 				pipeMovePosX = 0.1f;
@@ -166,7 +166,7 @@ public class Pipe : MonoBehaviour
 
 		topPosY += rand;
 
-		if (Constants.gameType == eGameType.GAME_MODE) {
+		if (Constants.gameType == eGameType.GAME_SINGLE) {
 			if (Constants.gameLevel == eGameLevel.GAME_UPDOWN || Constants.gameLevel == eGameLevel.GAME_UPDOWN_HELL) {
 				topPosY = PIPE_BT_START_POS_Y;
 				topPosY += pipeHight;
@@ -252,7 +252,7 @@ public class Pipe : MonoBehaviour
 				case eGameState.GAME_PLAY:
 				case eGameState.GAME_RESULT:
 					
-					if(Constants.gameState == eGameState.GAME_RESULT && Constants.gameType == eGameType.GAME_MODE) 
+					if(Constants.gameState == eGameState.GAME_RESULT && Constants.gameType == eGameType.GAME_SINGLE) 
 					{
 						return;
 					}
@@ -356,9 +356,9 @@ public class Pipe : MonoBehaviour
 						}
 					}
 					
-					// In GAME_MODE each pipe requests one new pipe per pass; isCreate is cleared
+					// In a single game each pipe requests one new pipe per pass; isCreate is cleared
 					// only by Init.
-					if(Constants.gameType == eGameType.GAME_MODE && !isCreate)
+					if(Constants.gameType == eGameType.GAME_SINGLE && !isCreate)
 					{
 						if(myTransform.localPosition.x <= addPipePosX)
 						{

@@ -197,7 +197,7 @@ public class Pipes : MonoBehaviour
 				case eGameState.GAME_PLAY:
 				case eGameState.GAME_RESULT:
 					
-					if(Constants.gameState == eGameState.GAME_RESULT && Constants.gameType == eGameType.GAME_MODE) 
+					if(Constants.gameState == eGameState.GAME_RESULT && Constants.gameType == eGameType.GAME_SINGLE) 
 					{
 						return;
 					}
@@ -247,7 +247,7 @@ public class Pipes : MonoBehaviour
 						}
 					}
 					
-					if(Constants.gameType == eGameType.GAME_MODE && !isCreate)
+					if(Constants.gameType == eGameType.GAME_SINGLE && !isCreate)
 					{
 						// Requests the next pipe at x -2.5, before the score point at -3 is
 						// passed.

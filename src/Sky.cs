@@ -54,7 +54,7 @@ public class Sky : MonoBehaviour
 			// Speed is only picked while paused, so a level change takes effect after the next
 			// pause.
 			case eGameState.GAME_PAUSE:
-				if(Constants.gameLevel == eGameLevel.GAME_CHILD)
+				if(Constants.gameLevel == eGameLevel.GAME_EASY)
 				{
 					groundMovePosX = 0.01f;
 				}

@@ -52,7 +52,7 @@ public class Weed : MonoBehaviour
 			// Speed is chosen only here, so it holds the previous level's value until a pause
 			// happens.
 			case eGameState.GAME_PAUSE:
-				if(Constants.gameLevel == eGameLevel.GAME_CHILD)
+				if(Constants.gameLevel == eGameLevel.GAME_EASY)
 				{
 					groundMovePosX = 0.05f;
 				}

@@ -114,15 +114,15 @@ public class GUIMgr:MonoBehaviour
 		myGameMgr.setDelegate(this);
         RoomConnector.Instance.setDelegate(myGameMgr, this);
 
-        Constants.multiBirdSkin = PlayerPrefs.GetInt("selectBird", 0);
-        Constants.isNoticePopup = PlayerPrefs.GetInt("noticePopup", 0);
-        Constants.isAdView = PlayerPrefs.GetInt("homeAd", 0);
-        Constants.isNewGame = PlayerPrefs.GetInt("newGame", 0);
-        Constants.isLoginHistory = PlayerPrefs.GetInt("loginHistory", 0);
-        Constants.gameLevel = ((eGameLevel)PlayerPrefs.GetInt("gameLevelType", 1));
-        Constants.admobInterstitialCount = PlayerPrefs.GetInt("admobCount", 0);
-        Constants.isLockBird = PlayerPrefs.GetInt("lockBird", 0);
-        Constants.isSound = PlayerPrefs.GetInt("soundOnOff", 2);
+        Constants.multiBirdSkin = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_SELECT_BIRD_KEY, 0);
+        Constants.isNoticePopup = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_NOTICE_KEY, 0);
+        Constants.isAdView = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_HOME_AD_KEY, 0);
+        Constants.isNewGame = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_NEW_GAME_KEY, 0);
+        Constants.isLoginHistory = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_LOGIN_KEY, 0);
+        Constants.gameLevel = (eGameLevel)PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_LEVEL_KEY, 1);
+        Constants.admobInterstitialCount = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_ADMOB_KEY, 0);
+        Constants.isLockBird = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_LOCK_BIRD_KEY, 0);
+        Constants.isSound = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_SOUND_KEY, 2);
 
         if (Constants.isSound == 2)
         {
@@ -154,8 +154,8 @@ public class GUIMgr:MonoBehaviour
 		AdMobPlugin.RequestBannerAd(false);
 
 		// 코인, 승리 횟수 저장
-		Constants.winCount = PlayerPrefs.GetInt("winCount", 0);
-		Constants.coinCount = PlayerPrefs.GetInt("coinCount", 0);
+		Constants.winCount = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_WIN_KEY, 0);
+		Constants.coinCount = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_COIN_KEY, 0);
 
 		OnSignin();
 	}
@@ -371,11 +371,11 @@ public class GUIMgr:MonoBehaviour
                                 // Constants.isAdView keeps the higher value for the rest of the
                                 // run.
                                 Constants.isAdView += 1;
-                                PlayerPrefs.SetInt("homeAd", Constants.isAdView);
+                                PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_HOME_AD_KEY, Constants.isAdView);
 
                                 if (Constants.isAdView >= 3)
                                 {
-                                    PlayerPrefs.SetInt("homeAd", 0);
+                                    PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_HOME_AD_KEY, 0);
                                 }
 
                                 Constants.admobInterstitialCount = 0;
@@ -1074,7 +1074,7 @@ public class GUIMgr:MonoBehaviour
 		lockMenuButtons();
 
 		yield return new WaitForSeconds(delay);
-		PlayerPrefs.SetInt("gameLevelType", (int)Constants.gameLevel);
+		PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_LEVEL_KEY, (int)Constants.gameLevel);
 
 		// 싱글게임으로 시작
 		Constants.gameType = eGameType.GAME_SINGLE;
@@ -1286,7 +1286,7 @@ public class GUIMgr:MonoBehaviour
         }
 
         // The setting is saved even when myGameMgr is missing and the sprite was not updated.
-        PlayerPrefs.SetInt("soundOnOff", Constants.isSound);
+        PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_SOUND_KEY, Constants.isSound);
     }
 
 	// 멀티 게임 시작 버튼
@@ -1361,7 +1361,7 @@ public class GUIMgr:MonoBehaviour
 
 		if (isGameEnd == true)
 		{
-			PlayerPrefs.SetInt("admobCount", Constants.admobInterstitialCount);
+			PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_ADMOB_KEY, Constants.admobInterstitialCount);
 
 			Process proc = Process.GetCurrentProcess();
 			ProcessThreadCollection threads = proc.Threads;
@@ -1417,7 +1417,7 @@ public class GUIMgr:MonoBehaviour
 
         // The bird is unlocked and saved before the store opens, whether or not a rating is left.
         Constants.isLockBird = 1;
-        PlayerPrefs.SetInt("lockBird", 1);
+        PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_LOCK_BIRD_KEY, 1);
 
         Application.OpenURL("market://details?id=com.zalmevel.bird3d");
 	}
@@ -1500,7 +1500,7 @@ public class GUIMgr:MonoBehaviour
             }
         }
 
-        PlayerPrefs.SetInt("selectBird", Constants.multiBirdSkin);
+        PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_SELECT_BIRD_KEY, Constants.multiBirdSkin);
 	}
 
 	// 메인화면 우 스킨
@@ -1521,7 +1521,7 @@ public class GUIMgr:MonoBehaviour
             }
         }
 
-        PlayerPrefs.SetInt("selectBird", Constants.multiBirdSkin);
+        PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_SELECT_BIRD_KEY, Constants.multiBirdSkin);
 	}
 
 	// 방팝업 - 좌 스킨
@@ -1547,7 +1547,7 @@ public class GUIMgr:MonoBehaviour
             // Unlike the main-menu arrows, the room arrows do nothing at all when uiBird is not
             // set.
             uiBird.ChangeSkin(Constants.multiBirdSkin);
-			PlayerPrefs.SetInt("selectBird", Constants.multiBirdSkin);
+			PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_SELECT_BIRD_KEY, Constants.multiBirdSkin);
 		}
 	}
 
@@ -1572,7 +1572,7 @@ public class GUIMgr:MonoBehaviour
             }
 
             uiBird.ChangeSkin(Constants.multiBirdSkin);
-            PlayerPrefs.SetInt("selectBird", Constants.multiBirdSkin);
+            PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_SELECT_BIRD_KEY, Constants.multiBirdSkin);
 		}
 	}
 
@@ -1693,7 +1693,7 @@ public class GUIMgr:MonoBehaviour
                         onPopupSetting(ePopupMenu.POPUP_NONE);
                         // The login history and cloud load are set before isSignin, so cloud saves
                         // begin only after a successful sign-in.
-                        PlayerPrefs.SetInt("loginHistory", 1);
+                        PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_LOGIN_KEY, 1);
                         CloudSave.Instance.LoadState(CloudSave.DataType.DataType_UserInfo);
                         isSignin = true;
                     }

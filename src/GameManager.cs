@@ -110,12 +110,12 @@ public class GameManager : MonoBehaviour
 	{
 		SetGameState(eGameState.GAME_READY);
 
-		easyBestScore = PlayerPrefs.GetInt("easyBestScore", 0);
-		bestScore = PlayerPrefs.GetInt("bestScore", 0);
-		hellBestScore = PlayerPrefs.GetInt("hellBestScore", 0);
-		infernoBestScore = PlayerPrefs.GetInt("infernoBestScore", 0);
-		updownBestScore = PlayerPrefs.GetInt("updownBestScore", 0);
-		updownHellBestScore = PlayerPrefs.GetInt("updownHellBestScore", 0);
+		easyBestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_EASY_BESTSCORE_KEY, 0);
+		bestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_BESTSCORE_KEY, 0);
+		hellBestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_HELL_BESTSCORE_KEY, 0);
+		infernoBestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_INFERNO_BESTSCORE_KEY, 0);
+		updownBestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_UPDOWN_BESTSCORE_KEY, 0);
+		updownHellBestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_UPDOWN_HELL_BESTSCORE_KEY, 0);
 		
 		isPipes = false; 			// 한번에 큰 배관은 한줄만 나오도록 
 		
@@ -1204,37 +1204,37 @@ public class GameManager : MonoBehaviour
 		// 게임 레벨에 따른 점수 체크 
 		if(Constants.gameLevel == eGameLevel.GAME_EASY)
 		{
-			easyBestScore = PlayerPrefs.GetInt("easyBestScore", 0);
+			easyBestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_EASY_BESTSCORE_KEY, 0);
 			bestScoreTemp = easyBestScore;
 		}
 		else if(Constants.gameLevel == eGameLevel.GAME_NORMAL)
 		{
-			bestScore = PlayerPrefs.GetInt("bestScore", 0);
+			bestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_BESTSCORE_KEY, 0);
 			bestScoreTemp = bestScore;
 		}
 		else if(Constants.gameLevel == eGameLevel.GAME_HELL)
 		{
-			hellBestScore = PlayerPrefs.GetInt("hellBestScore", 0);
+			hellBestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_HELL_BESTSCORE_KEY, 0);
 			bestScoreTemp = hellBestScore;
 		}
 		else if(Constants.gameLevel == eGameLevel.GAME_INFERNO)
 		{
-			infernoBestScore = PlayerPrefs.GetInt("infernoBestScore", 0);
+			infernoBestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_INFERNO_BESTSCORE_KEY, 0);
 			bestScoreTemp = infernoBestScore;
 		}
 		else if(Constants.gameLevel == eGameLevel.GAME_UPDOWN)
 		{
-			updownBestScore = PlayerPrefs.GetInt("updownBestScore", 0);
+			updownBestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_UPDOWN_BESTSCORE_KEY, 0);
 			bestScoreTemp = updownBestScore;
 		}
 		else if(Constants.gameLevel == eGameLevel.GAME_UPDOWN_HELL)
 		{
-			updownHellBestScore = PlayerPrefs.GetInt("updownHellBestScore", 0);
+			updownHellBestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_UPDOWN_HELL_BESTSCORE_KEY, 0);
 			bestScoreTemp = updownHellBestScore;
 		}
 		else
 		{												// 예외처리 
-			bestScore = PlayerPrefs.GetInt("bestScore", 0);
+			bestScore = PlayerPrefs.GetInt(Constants.USER_LOCAL_DATA_BESTSCORE_KEY, 0);
 			bestScoreTemp = bestScore;
 		}
 		
@@ -1246,43 +1246,43 @@ public class GameManager : MonoBehaviour
 			{
 				easyBestScore = gameScore;
 
-				PlayerPrefs.SetInt("easyBestScore", easyBestScore);
+				PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_EASY_BESTSCORE_KEY, easyBestScore);
 			}
 			else if(Constants.gameLevel == eGameLevel.GAME_NORMAL)
 			{
 				bestScore = gameScore;
 
-				PlayerPrefs.SetInt("bestScore", bestScore);
+				PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_BESTSCORE_KEY, bestScore);
 			}
 			else if(Constants.gameLevel == eGameLevel.GAME_HELL)
 			{
 				hellBestScore = gameScore;
 				
-				PlayerPrefs.SetInt("hellBestScore", hellBestScore);
+				PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_HELL_BESTSCORE_KEY, hellBestScore);
 			}
 			else if(Constants.gameLevel == eGameLevel.GAME_INFERNO)
 			{
 				infernoBestScore = gameScore;
 				
-				PlayerPrefs.SetInt("infernoBestScore", infernoBestScore);
+				PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_INFERNO_BESTSCORE_KEY, infernoBestScore);
 			}
 			else if(Constants.gameLevel == eGameLevel.GAME_UPDOWN)
 			{
 				updownBestScore = gameScore;
 				
-				PlayerPrefs.SetInt("updownBestScore", updownBestScore);
+				PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_UPDOWN_BESTSCORE_KEY, updownBestScore);
 			}
 			else if(Constants.gameLevel == eGameLevel.GAME_UPDOWN_HELL)
 			{
 				updownHellBestScore = gameScore;
 				
-				PlayerPrefs.SetInt("updownHellBestScore", updownHellBestScore);
+				PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_UPDOWN_HELL_BESTSCORE_KEY, updownHellBestScore);
 			}
 			else
 			{												// 예외처리 
 				bestScore = gameScore;
 				
-				PlayerPrefs.SetInt("bestScore", bestScore);
+				PlayerPrefs.SetInt(Constants.USER_LOCAL_DATA_BESTSCORE_KEY, bestScore);
 			}
 			// 하이스코어 이미지 보여줌
 			bestScoreManager.GetComponent<NewImage>().SetVisible(true);

@@ -766,75 +766,75 @@ public class FlappyBird : MonoBehaviour
 			// share one colour sheet.
 			if(currentBirdSkin == 0 || currentBirdSkin == 18 || currentBirdSkin == 21 || currentBirdSkin == 27 || currentBirdSkin == 30 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/red") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BIRD_RED_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 1 || currentBirdSkin == 22 || currentBirdSkin == 24  )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/blue") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BIRD_BLUE_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 2 || currentBirdSkin == 19 || currentBirdSkin == 28 || currentBirdSkin == 31  )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/yellow") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BIRD_YELLOW_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 3 || currentBirdSkin == 20 || currentBirdSkin == 29 || currentBirdSkin == 25  )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/purple") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BIRD_PURPLE_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 4 || currentBirdSkin == 23 || currentBirdSkin == 26  )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/green") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BIRD_GREEN_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 5 || currentBirdSkin == 32  )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/sky") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BIRD_SKY_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 6 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/classic_red") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.CLASSIC_RED_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 7 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/classic_blue") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.CLASSIC_BLUE_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 8 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/classic_yellow") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.CLASSIC_YELLOW_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 9 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/classic_purple") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.CLASSIC_PURPLE_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 10 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/classic_green") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.CLASSIC_GREEN_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 11 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/classic_sky") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.CLASSIC_SKY_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 12 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/bad_red") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BAD_RED_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 13 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/bad_blue") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BAD_BLUE_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 14 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/bad_yellow") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BAD_YELLOW_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 15 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/bad_purple") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BAD_PURPLE_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 16 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/bad_green") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BAD_GREEN_IMAGE_PATH) as Texture;
 			}
 			else if(currentBirdSkin == 17 )
 			{
-				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load("Sprite/bad_sky") as Texture;
+				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BAD_SKY_IMAGE_PATH) as Texture;
 			}
 			else
 			{

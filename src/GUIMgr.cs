@@ -236,27 +236,27 @@ public class GUIMgr:MonoBehaviour
                             // 현재 스크롤 값을 확인하여 텍스쳐 변경
                             if (temp >= 0f && temp < 0.2f)
                             {
-                                scrollButton.foreground.spriteName = "Level_Easy";
+                                scrollButton.foreground.spriteName = Constants.LEVEL_EASY_IMAGE_PATH;
                             }
                             else if (temp >= 0.2f && temp < 0.4f)
                             {
-                                scrollButton.foreground.spriteName = "Level_Normal";
+                                scrollButton.foreground.spriteName = Constants.LEVEL_NORMAL_IMAGE_PATH;
                             }
                             else if (temp >= 0.4f && temp < 0.6f)
                             {
-                                scrollButton.foreground.spriteName = "Level_Hell";
+                                scrollButton.foreground.spriteName = Constants.LEVEL_HELL_IMAGE_PATH;
                             }
                             else if (temp >= 0.6f && temp < 0.8f)
                             {
-                                scrollButton.foreground.spriteName = "Level_Inferno";
+                                scrollButton.foreground.spriteName = Constants.LEVEL_INFERNO_IMAGE_PATH;
                             }
                             else if (temp >= 0.8f && temp < 1.0f)
                             {
-                                scrollButton.foreground.spriteName = "Level_New";
+                                scrollButton.foreground.spriteName = Constants.LEVEL_UPDOWN_IMAGE_PATH;
                             }
                             else
                             {
-                                scrollButton.foreground.spriteName = "Level_New_2";
+                                scrollButton.foreground.spriteName = Constants.LEVEL_UPDOWN_HELL_IMAGE_PATH;
                             }
 
                         }
@@ -917,7 +917,7 @@ public class GUIMgr:MonoBehaviour
 			scrollButton.GetComponent<AudioSource>().Play();
 			scrollButton.scrollValue = 0f;
 			currentScrollValue = 0f;
-			scrollButton.foreground.spriteName = "Level_Easy";
+			scrollButton.foreground.spriteName = Constants.LEVEL_EASY_IMAGE_PATH;
 			Constants.gameLevel = eGameLevel.GAME_EASY;
 		}
 		// NORMAL
@@ -926,7 +926,7 @@ public class GUIMgr:MonoBehaviour
 			scrollButton.GetComponent<AudioSource>().Play();
 			scrollButton.scrollValue = 0.2f;
 			currentScrollValue = 0.2f;
-			scrollButton.foreground.spriteName = "Level_Normal";
+			scrollButton.foreground.spriteName = Constants.LEVEL_NORMAL_IMAGE_PATH;
 			Constants.gameLevel = eGameLevel.GAME_NORMAL;
 		}
 		// HELL
@@ -935,7 +935,7 @@ public class GUIMgr:MonoBehaviour
 			scrollButton.GetComponent<AudioSource>().Play();
 			scrollButton.scrollValue = 0.4f;
 			currentScrollValue = 0.4f;
-			scrollButton.foreground.spriteName = "Level_Hell";
+			scrollButton.foreground.spriteName = Constants.LEVEL_HELL_IMAGE_PATH;
 			Constants.gameLevel = eGameLevel.GAME_HELL;
 		}
 		// INFERNO
@@ -944,7 +944,7 @@ public class GUIMgr:MonoBehaviour
 			scrollButton.GetComponent<AudioSource>().Play();
 			scrollButton.scrollValue = 0.6f;
 			currentScrollValue = 0.6f;
-			scrollButton.foreground.spriteName = "Level_Inferno";
+			scrollButton.foreground.spriteName = Constants.LEVEL_INFERNO_IMAGE_PATH;
 			Constants.gameLevel = eGameLevel.GAME_INFERNO;
 		}
 		// NEW
@@ -953,7 +953,7 @@ public class GUIMgr:MonoBehaviour
 			scrollButton.GetComponent<AudioSource>().Play();
 			scrollButton.scrollValue = 0.8f;
 			currentScrollValue = 0.8f;
-			scrollButton.foreground.spriteName = "Level_New";
+			scrollButton.foreground.spriteName = Constants.LEVEL_UPDOWN_IMAGE_PATH;
 			Constants.gameLevel = eGameLevel.GAME_UPDOWN;
 		}
 		// NEW 2
@@ -962,7 +962,7 @@ public class GUIMgr:MonoBehaviour
 			scrollButton.GetComponent<AudioSource>().Play();
 			scrollButton.scrollValue = 1f;
 			currentScrollValue = 1f;
-			scrollButton.foreground.spriteName = "Level_New_2";
+			scrollButton.foreground.spriteName = Constants.LEVEL_UPDOWN_HELL_IMAGE_PATH;
 			Constants.gameLevel = eGameLevel.GAME_UPDOWN_HELL;
 		}
 	}

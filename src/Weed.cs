@@ -121,13 +121,13 @@ public class Weed : MonoBehaviour
 		switch(skin)
 		{
 		case eSkySkin.SKY_MORNING:
-			transform.renderer.material.mainTexture = Resources.Load("Sprite/background_1") as Texture;
+			transform.renderer.material.mainTexture = Resources.Load(Constants.WEED_1_IMAGE_PATH) as Texture;
 			break;
 		case eSkySkin.SKY_AFTERNOON:
-			transform.renderer.material.mainTexture = Resources.Load("Sprite/background_2") as Texture;
+			transform.renderer.material.mainTexture = Resources.Load(Constants.WEED_2_IMAGE_PATH) as Texture;
 			break;
 		case eSkySkin.SKY_NIGHT:
-			transform.renderer.material.mainTexture = Resources.Load("Sprite/background_3") as Texture;
+			transform.renderer.material.mainTexture = Resources.Load(Constants.WEED_3_IMAGE_PATH) as Texture;
 			break;
 		}
 	}

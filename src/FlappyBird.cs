@@ -165,28 +165,28 @@ public class FlappyBird : MonoBehaviour
 		
 		int birdModel = Constants.GetModel( currentBirdSkin );
 		
-		if( birdModel == 0 )
+		if( birdModel == BirdModel.NORMAL )
 		{	
-			if( currentBirdSkin == 0 ) 
+			if( currentBirdSkin == eBirdSkin.BIRD_RED ) 
 			{
-				m_AnimatorList[0].SetInteger("State",1);
+				m_AnimatorList[BirdModel.NORMAL].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_1);
 			}
 		}
-		else if( birdModel == 1 )
+		else if( birdModel == BirdModel.CLASSIC )
 		{
 			id = BirdSound.CLASSIC_JUMP;
-			m_AnimatorList[1].SetInteger("State",1);
+			m_AnimatorList[BirdModel.CLASSIC].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_1);
 		}
-		else if( birdModel == 2 )
+		else if( birdModel == BirdModel.BAD )
 		{
 			id = BirdSound.BAD_JUMP;
-			m_AnimatorList[2].SetInteger("State",1);
+			m_AnimatorList[BirdModel.BAD].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_1);
 		}
-		else if( birdModel == 3 )
+		else if( birdModel == BirdModel.NORMAL_ELVIS )
 		{
-			if( currentBirdSkin == 18 )
+			if( currentBirdSkin == eBirdSkin.BIRD_ELVIS_RED )
 			{
-				m_AnimatorList[3].SetInteger("State",1);
+				m_AnimatorList[BirdModel.NORMAL_ELVIS].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_1);
 			}
 			
 			if ( birdEffect != null )
@@ -194,15 +194,15 @@ public class FlappyBird : MonoBehaviour
 				birdEffect.PlayEffect();
 			}
 		}
-		else if( birdModel == 4 )
+		else if( birdModel == BirdModel.NORMAL_GOGGLE )
 		{
-			if( currentBirdSkin == 22 ) 
+			if( currentBirdSkin == eBirdSkin.BIRD_GOGGLE_BLUE ) 
 			{
 				
 			}
 			else
 			{
-				m_AnimatorList[4].SetInteger("State",1);
+				m_AnimatorList[BirdModel.NORMAL_GOGGLE].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_1);
 			}
 			
 			if ( birdEffect != null )
@@ -210,15 +210,15 @@ public class FlappyBird : MonoBehaviour
 				birdEffect.PlayEffect();
 			}
 		}
-		else if( birdModel == 5 )
+		else if( birdModel == BirdModel.NORMAL_MOZART )
 		{
-			if( currentBirdSkin == 25 ) 
+			if( currentBirdSkin == eBirdSkin.BIRD_MOZART_PURPLE ) 
 			{
 				
 			}
 			else
 			{
-				m_AnimatorList[5].SetInteger("State",1);
+				m_AnimatorList[BirdModel.NORMAL_MOZART].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_1);
 			}
 			
 			if ( birdEffect != null )
@@ -226,11 +226,11 @@ public class FlappyBird : MonoBehaviour
 				birdEffect.PlayEffect();
 			}
 		}
-		else if( birdModel == 6 )
+		else if( birdModel == BirdModel.NORMAL_ROMAN )
 		{
-			if( currentBirdSkin == 27 )
+			if( currentBirdSkin == eBirdSkin.BIRD_ROMAN_RED )
 			{
-				m_AnimatorList[6].SetInteger("State",1);
+				m_AnimatorList[BirdModel.NORMAL_ROMAN].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_1);
 			}
 			
 			if ( birdEffect != null )
@@ -238,15 +238,15 @@ public class FlappyBird : MonoBehaviour
 				birdEffect.PlayEffect();
 			}
 		}
-		else if( birdModel == 7 )
+		else if( birdModel == BirdModel.NORMAL_VIKINGHELM )
 		{
-			if( currentBirdSkin == 31 ) 
+			if( currentBirdSkin == eBirdSkin.BIRD_VIKINGHELM_YELLOW ) 
 			{
 				
 			}
 			else
 			{
-				m_AnimatorList[7].SetInteger("State",1);
+				m_AnimatorList[BirdModel.NORMAL_VIKINGHELM].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_1);
 			}
 			
 			if ( birdEffect != null )
@@ -268,103 +268,103 @@ public class FlappyBird : MonoBehaviour
 		
 		int birdModel = Constants.GetModel( currentBirdSkin );
 		
-		if( birdModel == 0 )
+		if( birdModel == BirdModel.NORMAL )
 		{	
-			if( currentBirdSkin == 0 ) 
+			if( currentBirdSkin == eBirdSkin.BIRD_RED ) 
 			{
-				m_AnimatorList[0].SetInteger("State",2);
+				m_AnimatorList[BirdModel.NORMAL].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_2);
 			}
-			else if( currentBirdSkin == 2 ) 
+			else if( currentBirdSkin == eBirdSkin.BIRD_YELLOW ) 
 			{
-				m_AnimatorList[0].SetInteger("State",4);
+				m_AnimatorList[BirdModel.NORMAL].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_YELLOW);
 			}
-			else if( currentBirdSkin == 3 ) 
+			else if( currentBirdSkin == eBirdSkin.BIRD_PURPLE ) 
 			{
-				m_AnimatorList[0].SetInteger("State",6);
+				m_AnimatorList[BirdModel.NORMAL].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_PURPLE);
 			}
-			else if( currentBirdSkin == 4 ) 
+			else if( currentBirdSkin == eBirdSkin.BIRD_GREEN ) 
 			{
-				m_AnimatorList[0].SetInteger("State",8);
+				m_AnimatorList[BirdModel.NORMAL].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_GREEN);
 			}
-			else if( currentBirdSkin == 5 ) 
+			else if( currentBirdSkin == eBirdSkin.BIRD_SKY ) 
 			{
-				m_AnimatorList[0].SetInteger("State",9);
+				m_AnimatorList[BirdModel.NORMAL].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_SKY);
 			}
 			else 
 			{
-				m_AnimatorList[0].SetInteger("State",0);
+				m_AnimatorList[BirdModel.NORMAL].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.IDLE);
 			}
 			
 		}
-		else if( birdModel == 1 )
+		else if( birdModel == BirdModel.CLASSIC )
 		{
-			m_AnimatorList[1].SetInteger("State",2);
+			m_AnimatorList[BirdModel.CLASSIC].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_2);
 		}
-		else if( birdModel == 2 )
+		else if( birdModel == BirdModel.BAD )
 		{
-			m_AnimatorList[2].SetInteger("State",2);
+			m_AnimatorList[BirdModel.BAD].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_2);
 			
 		}
-		else if( birdModel == 3 )
+		else if( birdModel == BirdModel.NORMAL_ELVIS )
 		{
-			if( currentBirdSkin == 18 )
+			if( currentBirdSkin == eBirdSkin.BIRD_ELVIS_RED )
 			{
-				m_AnimatorList[3].SetInteger("State",2);
+				m_AnimatorList[BirdModel.NORMAL_ELVIS].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_2);
 			}
-			else if( currentBirdSkin == 19 ) 
+			else if( currentBirdSkin == eBirdSkin.BIRD_ELVIS_YELLOW ) 
 			{
-				m_AnimatorList[3].SetInteger("State",4);
+				m_AnimatorList[BirdModel.NORMAL_ELVIS].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_YELLOW);
 			}
-			else if( currentBirdSkin == 20 ) 
+			else if( currentBirdSkin == eBirdSkin.BIRD_ELVIS_PURPLE ) 
 			{
-				m_AnimatorList[3].SetInteger("State",6);
+				m_AnimatorList[BirdModel.NORMAL_ELVIS].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_PURPLE);
 			}
 		}
-		else if( birdModel == 4 )
+		else if( birdModel == BirdModel.NORMAL_GOGGLE )
 		{
-			if( currentBirdSkin == 22 ) 
+			if( currentBirdSkin == eBirdSkin.BIRD_GOGGLE_BLUE ) 
 			{
 			}
 			else
 			{
-				m_AnimatorList[4].SetInteger("State",2);
+				m_AnimatorList[BirdModel.NORMAL_GOGGLE].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_2);
 			}
 		}
-		else if( birdModel == 5 )
+		else if( birdModel == BirdModel.NORMAL_MOZART )
 		{
-			if( currentBirdSkin == 25 ) 
+			if( currentBirdSkin == eBirdSkin.BIRD_MOZART_PURPLE ) 
 			{
-				m_AnimatorList[5].SetInteger("State",6);
+				m_AnimatorList[BirdModel.NORMAL_MOZART].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_PURPLE);
 			}
 			else
 			{
-				m_AnimatorList[5].SetInteger("State",2);
+				m_AnimatorList[BirdModel.NORMAL_MOZART].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_2);
 			}
 		}
-		else if( birdModel == 6 )
+		else if( birdModel == BirdModel.NORMAL_ROMAN )
 		{
-			if( currentBirdSkin == 27 ) 
+			if( currentBirdSkin == eBirdSkin.BIRD_ROMAN_RED ) 
 			{
-				m_AnimatorList[6].SetInteger("State",2);
+				m_AnimatorList[BirdModel.NORMAL_ROMAN].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_2);
 			}
-			else if( currentBirdSkin == 28 ) 
+			else if( currentBirdSkin == eBirdSkin.BIRD_ROMAN_YELLOW ) 
 			{
-				m_AnimatorList[6].SetInteger("State",4);
+				m_AnimatorList[BirdModel.NORMAL_ROMAN].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_YELLOW);
 			}
-			else if( currentBirdSkin == 29 ) 
+			else if( currentBirdSkin == eBirdSkin.BIRD_ROMAN_PURPLE ) 
 			{
-				m_AnimatorList[6].SetInteger("State",6);
+				m_AnimatorList[BirdModel.NORMAL_ROMAN].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_PURPLE);
 			}
 		}
-		else if( birdModel == 7 )
+		else if( birdModel == BirdModel.NORMAL_VIKINGHELM )
 		{
-			if( currentBirdSkin == 31 ) 
+			if( currentBirdSkin == eBirdSkin.BIRD_VIKINGHELM_YELLOW ) 
 			{
-				m_AnimatorList[7].SetInteger("State",4);
+				m_AnimatorList[BirdModel.NORMAL_VIKINGHELM].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_YELLOW);
 			}
 			else
 			{
-				m_AnimatorList[7].SetInteger("State",2);
+				m_AnimatorList[BirdModel.NORMAL_VIKINGHELM].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.JUMP_2);
 			}
 		}
 		else
@@ -400,7 +400,7 @@ public class FlappyBird : MonoBehaviour
 			{
 				// The false flag marks this message as a death rather than a jump; the last value
 				// carries the height where the bird died.
-				RoomConnector.Instance.SendMessageToAll(4, myGameMgr.GetScore(), false , 0.0f, myTransform.localPosition.y);
+				RoomConnector.Instance.SendMessageToAll(eMessage.MSG_GAME_INFO, myGameMgr.GetScore(), false , 0.0f, myTransform.localPosition.y);
 			}
 		}else {
 		}
@@ -433,7 +433,7 @@ public class FlappyBird : MonoBehaviour
 			
 			if (Constants.gameType == eGameType.GAME_MULTIPLAY )
 			{
-				RoomConnector.Instance.SendMessageToAll(4, myGameMgr.GetScore(), false , 0.0f, myTransform.localPosition.y);
+				RoomConnector.Instance.SendMessageToAll(eMessage.MSG_GAME_INFO, myGameMgr.GetScore(), false , 0.0f, myTransform.localPosition.y);
 			}
 		}else {
 		}
@@ -469,7 +469,7 @@ public class FlappyBird : MonoBehaviour
 					// matches the dictionary keys.
 					for( int i = 0; i < m_AnimatorList.Count; i++)
 					{
-						m_AnimatorList[i].SetInteger("State",0);
+						m_AnimatorList[i].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.IDLE);
 					}
 					
 					
@@ -551,7 +551,7 @@ public class FlappyBird : MonoBehaviour
 					
 					for( int i = 0; i < m_AnimatorList.Count; i++)
 					{
-						m_AnimatorList[i].SetInteger("State",0);
+						m_AnimatorList[i].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.IDLE);
 					}
 					
 					
@@ -593,7 +593,7 @@ public class FlappyBird : MonoBehaviour
 							{
 								// The die animation is set once per entry into the result state,
 								// and only if the bird has died.
-								m_AnimatorList[i].SetInteger("State",3);
+								m_AnimatorList[i].SetInteger(BIRD_ANIMATION_FLAGNAME, BirdAni.DIE);
 							}
 						
 							SUB_STATE_VALUE++;
@@ -620,7 +620,7 @@ public class FlappyBird : MonoBehaviour
 							{
 								// The true flag marks a jump; gameTime and height let the opponent
 								// replay it at the same place.
-								RoomConnector.Instance.SendMessageToAll(4, myGameMgr.GetScore(), true , gameTime, myTransform.localPosition.y);
+								RoomConnector.Instance.SendMessageToAll(eMessage.MSG_GAME_INFO, myGameMgr.GetScore(), true , gameTime, myTransform.localPosition.y);
 								
 							}
 						}
@@ -764,75 +764,75 @@ public class FlappyBird : MonoBehaviour
 		
 			// Texture choice is by skin number, not by model, so skins on different models can
 			// share one colour sheet.
-			if(currentBirdSkin == 0 || currentBirdSkin == 18 || currentBirdSkin == 21 || currentBirdSkin == 27 || currentBirdSkin == 30 )
+			if(currentBirdSkin == eBirdSkin.BIRD_RED || currentBirdSkin == eBirdSkin.BIRD_ELVIS_RED || currentBirdSkin == eBirdSkin.BIRD_GOGGLE_RED || currentBirdSkin == eBirdSkin.BIRD_ROMAN_RED || currentBirdSkin == eBirdSkin.BIRD_VIKINGHELM_RED )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BIRD_RED_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 1 || currentBirdSkin == 22 || currentBirdSkin == 24  )
+			else if(currentBirdSkin == eBirdSkin.BIRD_BLUE || currentBirdSkin == eBirdSkin.BIRD_GOGGLE_BLUE || currentBirdSkin == eBirdSkin.BIRD_MOZART_BLUE  )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BIRD_BLUE_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 2 || currentBirdSkin == 19 || currentBirdSkin == 28 || currentBirdSkin == 31  )
+			else if(currentBirdSkin == eBirdSkin.BIRD_YELLOW || currentBirdSkin == eBirdSkin.BIRD_ELVIS_YELLOW || currentBirdSkin == eBirdSkin.BIRD_ROMAN_YELLOW || currentBirdSkin == eBirdSkin.BIRD_VIKINGHELM_YELLOW  )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BIRD_YELLOW_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 3 || currentBirdSkin == 20 || currentBirdSkin == 29 || currentBirdSkin == 25  )
+			else if(currentBirdSkin == eBirdSkin.BIRD_PURPLE || currentBirdSkin == eBirdSkin.BIRD_ELVIS_PURPLE || currentBirdSkin == eBirdSkin.BIRD_ROMAN_PURPLE || currentBirdSkin == eBirdSkin.BIRD_MOZART_PURPLE  )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BIRD_PURPLE_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 4 || currentBirdSkin == 23 || currentBirdSkin == 26  )
+			else if(currentBirdSkin == eBirdSkin.BIRD_GREEN || currentBirdSkin == eBirdSkin.BIRD_GOGGLE_GREEN || currentBirdSkin == eBirdSkin.BIRD_MOZART_GREEN  )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BIRD_GREEN_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 5 || currentBirdSkin == 32  )
+			else if(currentBirdSkin == eBirdSkin.BIRD_SKY || currentBirdSkin == eBirdSkin.BIRD_VIKINGHELM_SKY  )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BIRD_SKY_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 6 )
+			else if(currentBirdSkin == eBirdSkin.CLASSIC_RED )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.CLASSIC_RED_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 7 )
+			else if(currentBirdSkin == eBirdSkin.CLASSIC_BLUE )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.CLASSIC_BLUE_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 8 )
+			else if(currentBirdSkin == eBirdSkin.CLASSIC_YELLOW )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.CLASSIC_YELLOW_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 9 )
+			else if(currentBirdSkin == eBirdSkin.CLASSIC_PURPLE )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.CLASSIC_PURPLE_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 10 )
+			else if(currentBirdSkin == eBirdSkin.CLASSIC_GREEN )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.CLASSIC_GREEN_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 11 )
+			else if(currentBirdSkin == eBirdSkin.CLASSIC_SKY )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.CLASSIC_SKY_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 12 )
+			else if(currentBirdSkin == eBirdSkin.BAD_RED )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BAD_RED_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 13 )
+			else if(currentBirdSkin == eBirdSkin.BAD_BLUE )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BAD_BLUE_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 14 )
+			else if(currentBirdSkin == eBirdSkin.BAD_YELLOW )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BAD_YELLOW_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 15 )
+			else if(currentBirdSkin == eBirdSkin.BAD_PURPLE )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BAD_PURPLE_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 16 )
+			else if(currentBirdSkin == eBirdSkin.BAD_GREEN )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BAD_GREEN_IMAGE_PATH) as Texture;
 			}
-			else if(currentBirdSkin == 17 )
+			else if(currentBirdSkin == eBirdSkin.BAD_SKY )
 			{
 				this.birdModel[modelIndex].renderer.material.mainTexture = Resources.Load(Constants.BAD_SKY_IMAGE_PATH) as Texture;
 			}
@@ -849,23 +849,23 @@ public class FlappyBird : MonoBehaviour
 				birdEffect.StopEffect();
 				
 				
-				if(currentBirdSkin == 21 || currentBirdSkin == 22 || currentBirdSkin == 23 )
+				if(currentBirdSkin == eBirdSkin.BIRD_GOGGLE_RED || currentBirdSkin == eBirdSkin.BIRD_GOGGLE_BLUE || currentBirdSkin == eBirdSkin.BIRD_GOGGLE_GREEN )
 				{
 					birdEffect.InitEffect( BirdEffect.Effects.Effects_Smoke );
 				}
-				else if( currentBirdSkin == 30 || currentBirdSkin == 31 || currentBirdSkin == 32 )
+				else if( currentBirdSkin == eBirdSkin.BIRD_VIKINGHELM_RED || currentBirdSkin == eBirdSkin.BIRD_VIKINGHELM_YELLOW || currentBirdSkin == eBirdSkin.BIRD_VIKINGHELM_SKY )
 				{
 					birdEffect.InitEffect( BirdEffect.Effects.Effects_Water );
 				}
-				else if( currentBirdSkin == 24 || currentBirdSkin == 26 || currentBirdSkin == 25 )
+				else if( currentBirdSkin == eBirdSkin.BIRD_MOZART_BLUE || currentBirdSkin == eBirdSkin.BIRD_MOZART_GREEN || currentBirdSkin == eBirdSkin.BIRD_MOZART_PURPLE )
 				{
 					birdEffect.InitEffect( BirdEffect.Effects.Effects_Quaver );
 				}
-				else if( currentBirdSkin == 18 || currentBirdSkin == 19 || currentBirdSkin == 20 )
+				else if( currentBirdSkin == eBirdSkin.BIRD_ELVIS_RED || currentBirdSkin == eBirdSkin.BIRD_ELVIS_YELLOW || currentBirdSkin == eBirdSkin.BIRD_ELVIS_PURPLE )
 				{
 					birdEffect.InitEffect( BirdEffect.Effects.Effects_Star );
 				}
-				else if( currentBirdSkin == 27 || currentBirdSkin == 28 || currentBirdSkin == 29 )
+				else if( currentBirdSkin == eBirdSkin.BIRD_ROMAN_RED || currentBirdSkin == eBirdSkin.BIRD_ROMAN_YELLOW || currentBirdSkin == eBirdSkin.BIRD_ROMAN_PURPLE )
 				{
 					birdEffect.InitEffect( BirdEffect.Effects.Effects_Laurel );
 				}
@@ -959,7 +959,7 @@ public class FlappyBird : MonoBehaviour
 	
 	private void OnPlaySound( BirdSound id )
 	{
-		if( Constants.isSound != 0 )
+		if( Constants.isSound != eSoundOnOff.SOUND_OFF )
 		{
 			switch( id )
 			{

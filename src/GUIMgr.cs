@@ -1232,14 +1232,14 @@ public class GUIMgr:MonoBehaviour
         // only in the sprite shown. Any unexpected stored value goes to 2.
         if (Constants.isSound == 1)
         {
-            Constants.isSound = 0;
+            Constants.isSound = eSoundOnOff.SOUND_OFF;
             if(myGameMgr != null)
             {
                 myGameMgr.OnStopSound();
                 soundOnOffButton.spriteName = "Sound_off";
             }
         }
-        else if (Constants.isSound == 0)
+        else if (Constants.isSound == eSoundOnOff.SOUND_OFF)
         {
             Constants.isSound = 2;
             if (myGameMgr != null)

@@ -511,7 +511,7 @@ public class GameManager : MonoBehaviour
 	/// <param name="index">Index.</param>
 	public void OnRecvGameMessage(int type, int index = 0)
 	{
-		if(type == 4)
+		if(type == eMessage.MSG_GAME_INFO)
 		{
 			PlayerGameInfo otherInfo = RoomConnector.Instance.gameInfoList[index];
 			if(otherInfo != null) {
@@ -530,10 +530,10 @@ public class GameManager : MonoBehaviour
 				}
 			}
 		}
-		else if(type == 5)
+		else if(type == eMessage.MSG_GAME_PIPE_INFO)
 		{
 			CreatePipe();
-		} else if(type == 6){
+		} else if(type == eMessage.MSG_GAME_RESULT){
 			bool isVictory = false;
 			if(myBird.currentBirdState != eBirdState.BIRD_DIE) {
 				isVictory = true;
@@ -1349,7 +1349,7 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public void OnPlaySound(MainSound id)
 	{ 
-		if(Constants.isSound != 0)
+		if(Constants.isSound != eSoundOnOff.SOUND_OFF)
 		{
 			switch(id)
 			{

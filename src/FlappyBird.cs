@@ -649,7 +649,7 @@ public class FlappyBird : MonoBehaviour
 								
 								// The bird is snapped to the sender's height before jumping, so
 								// drift between the two clients does not build up.
-								setLocalPosition( mJumpList.ToArray()[0] );
+								setLocalPosition( mJumpList[0] );
 								mJumpList.RemoveAt(0);
 								
 								Jump();

@@ -230,27 +230,27 @@ public class GUIMgr:MonoBehaviour
                                 scrollButton.scrollValue = 1f;
                             }
 
-                            float temp = scrollButton.scrollValue;
-                            currentScrollValue = temp;
+                            float scrollValue = scrollButton.scrollValue;
+                            currentScrollValue = scrollValue;
 
                             // 현재 스크롤 값을 확인하여 텍스쳐 변경
-                            if (temp >= 0f && temp < 0.2f)
+                            if (scrollValue >= 0f && scrollValue < 0.2f)
                             {
                                 scrollButton.foreground.spriteName = Constants.LEVEL_EASY_IMAGE_PATH;
                             }
-                            else if (temp >= 0.2f && temp < 0.4f)
+                            else if (scrollValue >= 0.2f && scrollValue < 0.4f)
                             {
                                 scrollButton.foreground.spriteName = Constants.LEVEL_NORMAL_IMAGE_PATH;
                             }
-                            else if (temp >= 0.4f && temp < 0.6f)
+                            else if (scrollValue >= 0.4f && scrollValue < 0.6f)
                             {
                                 scrollButton.foreground.spriteName = Constants.LEVEL_HELL_IMAGE_PATH;
                             }
-                            else if (temp >= 0.6f && temp < 0.8f)
+                            else if (scrollValue >= 0.6f && scrollValue < 0.8f)
                             {
                                 scrollButton.foreground.spriteName = Constants.LEVEL_INFERNO_IMAGE_PATH;
                             }
-                            else if (temp >= 0.8f && temp < 1.0f)
+                            else if (scrollValue >= 0.8f && scrollValue < 1.0f)
                             {
                                 scrollButton.foreground.spriteName = Constants.LEVEL_UPDOWN_IMAGE_PATH;
                             }
@@ -535,25 +535,25 @@ public class GUIMgr:MonoBehaviour
 
 				// This is the fallback name when the invitation has no inviter or no display name.
 				// mIncomingInvitation itself must not be null here.
-				string temp = "Someone";
+				string inviterName = "Someone";
 
 				if (RoomConnector.Instance.mIncomingInvitation.Inviter != null)
 				{
 					if (RoomConnector.Instance.mIncomingInvitation.Inviter.DisplayName != null)
 					{
-						temp = RoomConnector.Instance.mIncomingInvitation.Inviter.DisplayName;
+						inviterName = RoomConnector.Instance.mIncomingInvitation.Inviter.DisplayName;
 					}
 				}
 
 				if (Constants.currentPopup == ePopupMenu.POPUP_NTF_INVITE_MSG)
 				{
-					popupWait.GetComponentInChildren<UILabel>().text = temp + " is challenging you to a race!";
-					StartCoroutine("AnimationText_WaitPlayer", temp + " is challenging you to a race!");
+					popupWait.GetComponentInChildren<UILabel>().text = inviterName + " is challenging you to a race!";
+					StartCoroutine("AnimationText_WaitPlayer", inviterName + " is challenging you to a race!");
 				}
 				else
 				{
-					popupWait.GetComponentInChildren<UILabel>().text = temp + " declined invitation.";
-					StartCoroutine("AnimationText_WaitPlayer", temp + " declined invitation.");
+					popupWait.GetComponentInChildren<UILabel>().text = inviterName + " declined invitation.";
+					StartCoroutine("AnimationText_WaitPlayer", inviterName + " declined invitation.");
 				}
 
 				popupWaitCancel.isEnabled = true;
@@ -687,8 +687,8 @@ public class GUIMgr:MonoBehaviour
 			}
 		}
 
-		Transform[] testResultMenu_Ts = resultMultiMenu.gameObject.GetComponentsInChildren<Transform>(); ;
-		foreach (Transform tr in testResultMenu_Ts)
+		Transform[] resultMultiMenu_Ts = resultMultiMenu.gameObject.GetComponentsInChildren<Transform>();
+		foreach (Transform tr in resultMultiMenu_Ts)
 		{
 			if (tr != null)
 			{
@@ -746,8 +746,8 @@ public class GUIMgr:MonoBehaviour
 			}
 		}
 
-		Transform[] testResultMenu_Ts = resultMultiMenu.gameObject.GetComponentsInChildren<Transform>(); ;
-		foreach (Transform tr in testResultMenu_Ts)
+		Transform[] resultMultiMenu_Ts = resultMultiMenu.gameObject.GetComponentsInChildren<Transform>();
+		foreach (Transform tr in resultMultiMenu_Ts)
 		{
 			if (tr != null)
 			{
@@ -909,10 +909,10 @@ public class GUIMgr:MonoBehaviour
 	{
 		// 싱글 게임에서 레벨 조절할때만 사용
 		// 멀티 게임은 사용 X
-		float temp = scrollButton.scrollValue;
+		float scrollValue = scrollButton.scrollValue;
 
 		// EASY
-		if (temp <= 0.1f)
+		if (scrollValue <= 0.1f)
 		{
 			scrollButton.GetComponent<AudioSource>().Play();
 			scrollButton.scrollValue = 0f;
@@ -921,7 +921,7 @@ public class GUIMgr:MonoBehaviour
 			Constants.gameLevel = eGameLevel.GAME_EASY;
 		}
 		// NORMAL
-		else if (temp > 0.1f && temp <= 0.3f)
+		else if (scrollValue > 0.1f && scrollValue <= 0.3f)
 		{
 			scrollButton.GetComponent<AudioSource>().Play();
 			scrollButton.scrollValue = 0.2f;
@@ -930,7 +930,7 @@ public class GUIMgr:MonoBehaviour
 			Constants.gameLevel = eGameLevel.GAME_NORMAL;
 		}
 		// HELL
-		else if (temp > 0.3f && temp <= 0.5f)
+		else if (scrollValue > 0.3f && scrollValue <= 0.5f)
 		{
 			scrollButton.GetComponent<AudioSource>().Play();
 			scrollButton.scrollValue = 0.4f;
@@ -939,7 +939,7 @@ public class GUIMgr:MonoBehaviour
 			Constants.gameLevel = eGameLevel.GAME_HELL;
 		}
 		// INFERNO
-		else if (temp > 0.5f && temp <= 0.7f)
+		else if (scrollValue > 0.5f && scrollValue <= 0.7f)
 		{
 			scrollButton.GetComponent<AudioSource>().Play();
 			scrollButton.scrollValue = 0.6f;
@@ -948,7 +948,7 @@ public class GUIMgr:MonoBehaviour
 			Constants.gameLevel = eGameLevel.GAME_INFERNO;
 		}
 		// NEW
-		else if (temp > 0.7f && temp <= 0.9f)
+		else if (scrollValue > 0.7f && scrollValue <= 0.9f)
 		{
 			scrollButton.GetComponent<AudioSource>().Play();
 			scrollButton.scrollValue = 0.8f;
@@ -1731,7 +1731,7 @@ public class GUIMgr:MonoBehaviour
                 // the NORMAL board.
                 if(Constants.gameLevel == eGameLevel.GAME_EASY)
                 {
-                    UnityEngine.Social.ReportScore((long)score, "YOUR_LEADERBOARD_EASY_ID", (bool success) => {
+                    UnityEngine.Social.ReportScore(score, "YOUR_LEADERBOARD_EASY_ID", (bool success) => {
                         if (success == true)
                         {
                         }
@@ -1742,7 +1742,7 @@ public class GUIMgr:MonoBehaviour
                 }
                 else if (Constants.gameLevel == eGameLevel.GAME_NORMAL)
                 {
-                    UnityEngine.Social.ReportScore((long)score, "YOUR_LEADERBOARD_NORMAL_ID", (bool success) => {
+                    UnityEngine.Social.ReportScore(score, "YOUR_LEADERBOARD_NORMAL_ID", (bool success) => {
                         if (success == true)
                         {
                         }
@@ -1753,7 +1753,7 @@ public class GUIMgr:MonoBehaviour
                 }
                 else if (Constants.gameLevel == eGameLevel.GAME_HELL)
                 {
-                    UnityEngine.Social.ReportScore((long)score, "YOUR_LEADERBOARD_HELL_ID", (bool success) => {
+                    UnityEngine.Social.ReportScore(score, "YOUR_LEADERBOARD_HELL_ID", (bool success) => {
                         if (success == true)
                         {
                         }
@@ -1764,7 +1764,7 @@ public class GUIMgr:MonoBehaviour
                 }
                 else if (Constants.gameLevel == eGameLevel.GAME_INFERNO)
                 {
-                    UnityEngine.Social.ReportScore((long)score, "YOUR_LEADERBOARD_INFERNO_ID", (bool success) => {
+                    UnityEngine.Social.ReportScore(score, "YOUR_LEADERBOARD_INFERNO_ID", (bool success) => {
                         if (success == true)
                         {
                         }
@@ -1775,7 +1775,7 @@ public class GUIMgr:MonoBehaviour
                 }
                 else if (Constants.gameLevel == eGameLevel.GAME_UPDOWN)
                 {
-                    UnityEngine.Social.ReportScore((long)score, "YOUR_LEADERBOARD_UPDOWN_ID", (bool success) => {
+                    UnityEngine.Social.ReportScore(score, "YOUR_LEADERBOARD_UPDOWN_ID", (bool success) => {
                         if (success == true)
                         {
                         }
@@ -1787,7 +1787,7 @@ public class GUIMgr:MonoBehaviour
 
                     else if (Constants.gameLevel == eGameLevel.GAME_UPDOWN_HELL)
                 {
-                    UnityEngine.Social.ReportScore((long)score, "YOUR_LEADERBOARD_UPDOWN_HELL_ID", (bool success) => {
+                    UnityEngine.Social.ReportScore(score, "YOUR_LEADERBOARD_UPDOWN_HELL_ID", (bool success) => {
                         if (success == true)
                         {
                         }
@@ -1799,7 +1799,7 @@ public class GUIMgr:MonoBehaviour
 
                 else
                 {
-                    UnityEngine.Social.ReportScore((long)score, "YOUR_LEADERBOARD_NORMAL_ID", (bool success) => {
+                    UnityEngine.Social.ReportScore(score, "YOUR_LEADERBOARD_NORMAL_ID", (bool success) => {
                         if (success == true)
                         {
                         }
